@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// COUNT follows the last flag, so its value equals the flag count.
+/// </summary>
+public enum GameFlags {TESTFLAG, COUNT};
