@@ -41,7 +41,7 @@ public class ClimbingMovement : MovementBase {
 		else
 			currentMovement = Vector3.Lerp( currentMovement, direct_movement, controller.AIR_ACC * Time.deltaTime);
 
-		base.Update();
+		base.HandleMovement();
 	}
 
 	public void SetWall( Transform wall)

@@ -69,7 +69,7 @@ public class ComboSystem : WeaponBase
 				}
 			}
 		}
-		else if (CurrentAttack.AttackTimer > 0.0f)
+		else if (CurrentAttack != null && CurrentAttack.AttackTimer > 0.0f)
 		{
 			CurrentAttack.AttackTimer -= Time.deltaTime;
 			CurrentAttack.ComboTimer += Time.deltaTime;
@@ -123,6 +123,7 @@ public class ComboSystem : WeaponBase
 	{
 		if (CurrentAttack.AttackTimer <= 0.0f && CurrentAttack.VolleyTimer <= 0.0f && !InAttack && !InTelegraph)
 		{
+			attackDirection = direction;
 			if (CurrentAttack.TelegraphTimer > 0.0f)
 			{
 				InTelegraph = true;

@@ -1,5 +1,4 @@
 using UnityEngine;
-public enum ElevatorState{CALLING,OPENING,OPEN,CLOSING,CLOSED};
 
 /// <summary>
 /// CALLING waits CallTime, OPENING slides the doors over 0.5 s, CLOSING slides them back and then

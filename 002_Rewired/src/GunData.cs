@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using CreativeSpore.SuperTilemapEditor;
 
 [System.Serializable]
 public class GunData : ItemBase{

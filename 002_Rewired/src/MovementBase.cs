@@ -9,7 +9,7 @@ public class MovementBase : MonoBehaviour
 {
     public CameraMode cameraMode;
     public Character controller;
-    protected Player player;
+    protected Rewired.Player player;
 
     public bool IsRewired;
 

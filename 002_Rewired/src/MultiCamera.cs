@@ -11,7 +11,7 @@ public class MultiCamera : CameraBase
 	public CameraMode mode;
 	public bool Follow_restrictMovement = false;
 	
-	protected Player player;
+	protected Rewired.Player player;
 
 	[Header ("General Variables")]
 	public float minFollowDistance = 4.0f;

@@ -98,7 +98,7 @@ public class NPC : InteractiveObject {
 				// InShop stops CreateShop from being sent again on later frames while the shop is
 				// open.
 				if (!GameManager.InShop) {
-					DialogueHandler.Instance.gameObject.SendMessage ("CreateShop", this);
+					DialogueHandler.Instance.gameObject.SendMessage ("CreateShop", gameObject);
 					GameManager.InShop = true;
 					GotoNode (CurrentNode.Next [Index]);
 				}
@@ -155,6 +155,7 @@ public class NPC : InteractiveObject {
 		GameManager.InDialogue = true;
 		CurrentlyActive = true;
 		CurrentNode = dialogue.Nodes [0];
+		Index = 0;
 		DialogueHandler.Instance.SetText (dialogue.Nodes [0].Text [Index]);
 	}
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public enum FLAGSTATE{GET,YES,NO,IGNORE};
 
 [System.Serializable]
 [ExecuteInEditMode]

@@ -1,0 +1,4 @@
+/// <summary>
+/// Identifies a dialogue speaker for DialogueCharacters.GetCharacter.
+/// </summary>
+public enum CharacterID { };

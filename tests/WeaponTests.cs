@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The attack cycle of WeaponBase under Gun (with ShootForward), AttackPattern and ComboSystem.
+/// </summary>
+public class WeaponTests : GameTest
+{
+    static Transform Bullet()
+    {
+        GameObject b = Host.CreatePrefab("Bullet");
+        b.AddComponent<DamageHitbox>();
+        return b.transform;
+    }
+
+    static ShotPattern Pattern(Transform source, int volleys)
+    {
+        return new ShotPattern { ProjectileType = Bullet(), Source = new[] { source }, VolleyAmt = volleys, VolleyRate = 0.1f, ProjectileDamage = 3, ProjectileLifetime = 5 };
+    }
+
+    static DamageHitbox[] Bullets()
+    {
+        return Object.FindObjectsOfType<DamageHitbox>();
+    }
+
+    // A player with ShootForward on a gun whose attack fires one bullet a time from a clip of 2.
+    static Gun Player(AttackInfo attack)
+    {
+        GameObject p = new GameObject("Player");
+        AudioSource audio = p.AddComponent<AudioSource>();
+        p.AddComponent<LockOnTarget>().enabled = false;
+        Gun gun = p.AddComponent<Gun>();
+        gun.reloadSfx = audio;
+        attack.ShotPatterns = new[] { Pattern(p.transform, 1) };
+        gun.CurrentGun = new GunData { Attack = attack, clip = new Meter(2), reloadTime = new Meter(1f) };
+        p.AddComponent<ShootForward>();
+        p.transform.rotation = Quaternion.Euler(0, 90, 0);
+        return gun;
+    }
+
+    [Fact]
+    public void J23_GunFiresFromItsClipAndReloads()
+    {
+        Gun gun = Player(new AttackInfo { CoolDown = 0.1f });
+        Input.SetAxis("Shoot", 1);
+        Host.Run(60);
+        // Two shots empty the clip; the attacks after that fire nothing.
+        DamageHitbox[] shots = Bullets();
+        Assert.Equal(2, shots.Length);
+        Assert.Equal(3f, shots[0].Damage);
+        Assert.Same(gun.gameObject, shots[0].Source);
+        Assert.True(Vector3.Distance(Vector3.right, shots[0].Trajectory.normalized) < 0.01f);
+        Assert.Equal(0f, gun.CurrentGun.clip.currentValue);
+
+        Input.SetAxis("Shoot", 0);
+        Host.Run(70);
+        Assert.Equal(2f, gun.CurrentGun.clip.currentValue);
+        Input.SetAxis("Shoot", 1);
+        Host.Run(5);
+        Assert.Equal(3, Bullets().Length);
+    }
+
+    // ShootForward releases when SecondaryFire drops; a charged attack fires only if charged by then.
+    [Fact]
+    public void J23_ChargedShotFiresOnlyWhenReleasedCharged()
+    {
+        Gun gun = Player(new AttackInfo { NeedsCharge = true, TelegraphTimer = 0.3f });
+        foreach (int held in new[] { 5, 30 })
+        {
+            Input.SetAxis("Shoot", 1);
+            Host.Step();
+            Input.SetAxis("Shoot", 0);
+            Input.SetAxis("SecondaryFire", 1);
+            Host.Run(held);
+            Assert.True(gun.InTelegraph);
+            Input.SetAxis("SecondaryFire", 0);
+            Host.Run(3);
+        }
+        Assert.Single(Bullets());
+        Assert.False(gun.AttackInProgress());
+    }
+
+    [Fact]
+    public void J26_AttackPatternTelegraphsFiresItsVolleysAndCoolsDown()
+    {
+        GameObject enemy = new GameObject("Enemy");
+        AttackPattern ap = enemy.AddComponent<AttackPattern>();
+        ap.Attacks[0] = new AttackInfo { TelegraphTimer = 0.5f, CoolDown = 0.5f, AttackRate = 1f, NextAttack = new int[0], ShotPatterns = new[] { Pattern(enemy.transform, 3) } };
+        Transform target = new GameObject("Target").transform;
+        target.position = new Vector3(0, 0, -10);
+
+        ap.Attack(target);
+        Host.Run(25);
+        Assert.True(ap.InTelegraph);
+        Assert.Empty(Bullets());
+
+        Host.Run(25);
+        DamageHitbox[] shots = Bullets();
+        Assert.Equal(3, shots.Length);
+        Assert.True(Vector3.Distance(-Vector3.forward, shots[0].Trajectory.normalized) < 0.01f);
+        Assert.True(ap.AttackInProgress());
+
+        // After the cooldown the attack ends and the attack rate holds the next one back.
+        Host.Run(30);
+        Assert.False(ap.AttackInProgress());
+        ap.Attack(target);
+        Assert.False(ap.AttackInProgress());
+        Host.Run(70);
+        ap.Attack(target);
+        Assert.True(ap.InTelegraph);
+    }
+
+    [Fact]
+    public void J27_ComboStarterBeginsItsAttackFromIdle()
+    {
+        GameObject fighter = new GameObject("Fighter");
+        fighter.transform.rotation = Quaternion.Euler(0, 90, 0);
+        ComboStarter starter = fighter.AddComponent<ComboStarter>();
+        starter.InputButton = "Attack";
+        starter.Attack = new AttackInfo { AttackRate = 0.5f, ShotPatterns = new[] { Pattern(fighter.transform, 1) } };
+        ComboSystem combo = fighter.AddComponent<ComboSystem>();
+        combo.Starters = new List<ComboStarter> { starter };
+
+        Host.Run(3);
+        Assert.Null(combo.CurrentAttack);
+        Input.SetButton("Attack", true);
+        Host.Run(3);
+        Assert.Same(starter.Attack, combo.CurrentAttack);
+        DamageHitbox shot = Assert.Single(Bullets());
+        Assert.True(Vector3.Distance(Vector3.right, shot.Trajectory.normalized) < 0.01f);
+    }
+
+    [Fact]
+    public void CheckCombo_OpenWindowAndFreshPress()
+    {
+        GameObject fighter = new GameObject("Fighter");
+        WeaponBase weapon = fighter.AddComponent<AttackPattern>();
+        ComboWindow window = fighter.AddComponent<ComboWindow>();
+        window.WindowStart = 0.2f;
+        window.WindowEnd = 0.5f;
+        window.InputButton = "Attack";
+        window.NextAttack = new AttackInfo();
+        AttackInfo attack = new AttackInfo { ComboBranches = new List<ComboWindow> { window } };
+
+        Input.SetButton("Attack", true);
+        attack.ComboTimer = 0.1f;
+        Assert.Null(weapon.CheckCombo(attack));
+        attack.ComboTimer = 0.3f;
+        Assert.Same(window.NextAttack, weapon.CheckCombo(attack));
+        attack.ComboTimer = 0.6f;
+        Assert.Null(weapon.CheckCombo(attack));
+        // Held from the last frame is no press.
+        Host.Step();
+        attack.ComboTimer = 0.3f;
+        Assert.Null(weapon.CheckCombo(attack));
+    }
+}
