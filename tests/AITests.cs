@@ -20,7 +20,7 @@ public class AITests : GameTest
         }
     }
 
-    // The player(tagged "Player", Player.instance) at playerAt, the enemy at the origin facing +z
+    // The player (tagged "Player", Player.instance) at playerAt, the enemy at the origin facing +z
     // with a one-attack AttackPattern, an Animator and T, ready for its first frame.
     T Scene<T>(Vector3 playerAt) where T : AIController
     {

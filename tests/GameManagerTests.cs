@@ -41,7 +41,7 @@ public class GameManagerTests : GameTest
 	}
 
 	// A room: the kept manager, the main camera with its music, the player (standing still), a
-	// checkpoint at x 5, the level's manager and the pause menu (closed).
+	// checkpoint at x 5, the level's one-room manager and the pause menu (closed).
 	void Level ()
 	{
 		new GameObject ("GameManager").AddComponent<GameManager> ();
@@ -49,6 +49,7 @@ public class GameManagerTests : GameTest
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera> ();
 		cam.AddComponent<AudioSource> ();
+		cam.AddComponent<CameraBase> (); // restarts time on the level's first frame
 		GameObject p = new GameObject ("Player");
 		p.SetActive (false);
 		p.tag = "Player";
@@ -61,7 +62,12 @@ public class GameManagerTests : GameTest
 		cp.transform.position = new Vector3 (5, 0, 0);
 		cp.AddComponent<BoxCollider> ().isTrigger = true;
 		cp.AddComponent<TriggerCheckpoint> ().System = cp.AddComponent<ParticleSystem> ();
-		new GameObject ("LevelManager").AddComponent<LevelManager> ().Rooms = new[] { new RoomLayout { SceneName = "Level1" } };
+		GameObject lm = new GameObject ("LevelManager");
+		lm.SetActive (false);
+		LevelManager level = lm.AddComponent<LevelManager> ();
+		level.Rooms = new[] { new RoomLayout { SceneName = "Level1" } };
+		level.Monster.StartTimer = 1000; // the floor monster stays out of these tests
+		lm.SetActive (true);
 		GameObject m = new GameObject ("Pause");
 		m.SetActive (false);
 		pause = m.AddComponent<PauseMenu> ();

@@ -31,6 +31,18 @@ public class BossMonster : Character
     public Transform StunEffect;
     public Transform SecondaryDestructionEffect;
 
+    // The primary hands its settings to the shared statics when none is held yet, so a boss that
+    // comes back into a room keeps the health it had.
+    public override void Start()
+    {
+        base.Start();
+        if (PrimaryMonster && Health <= 0)
+        {
+            Health = MaxHealth = maxHealth;
+            Stun = MaxStun = maxStun;
+        }
+    }
+
     /// <summary>
     /// Normal hits only drain stun, never health. Health is lost through TakeBossDamage. A
     /// secondary monster drains its own MapMover stun, the primary drains the shared static Stun.

@@ -119,7 +119,7 @@ public class CameraBase : MonoBehaviour {
 
     }
 
-	void Start ()
+	protected void Start ()
 	{
 		// Start needs an AudioSource on this object; LevelMusic is the clip RevertMusic goes back
 		// to.

@@ -454,6 +454,7 @@ public class Character : ObjectBase {
             if (Vector3.Dot(hit.moveDirection.normalized, hit.normal) < 0)
             {
                 wallNormal = hit.normal;
+                againstWall = true;
                 Vector3 movement = new Vector3(wallNormal.x, 0, wallNormal.z) * WalkMovement.magnitude;
 
                 // While moving downward the contact sets a slide push away from the wall;

@@ -34,6 +34,7 @@ public class FreeMovementControls : MovementBase {
                 currentMovement = Vector3.Lerp( currentMovement, direct_movement, controller.MOV_ACC * Time.deltaTime);
             else
                 currentMovement = Vector3.Lerp( currentMovement, direct_movement, controller.AIR_ACC * Time.deltaTime);
+            controller.SetMovement(currentMovement);
 	}
 
 	private void setCamera( Transform cam)

@@ -74,7 +74,7 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	static bool InCurrentRoom () {
-		return Floors != null && GetCurrentRoom() == SceneManager.GetActiveScene().name;
+		return Floors != null && GetCurrentLevelData() != null && GetCurrentRoom() == SceneManager.GetActiveScene().name;
 	}
 
 	// The floor monsters' clock (MapMover is a plain class): it runs while the player is in a room

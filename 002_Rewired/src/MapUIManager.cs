@@ -82,8 +82,8 @@ public class MapUIManager : MonoBehaviour {
 		for(int X=0;X<MapSize.x;X++){
 			for(int Y=0;Y<MapSize.y;Y++){
 				Vector2 point=Offset+new Vector2(X,Y);
-				//Hide out of bounds ones
-				if (point.x<0 || point.x>=Floormap.Map.GetLength(0) || point.y<0 || point.y>= Floormap.Map.GetLength(1))
+				//Hide out of bounds ones and cells without a room
+				if (point.x<0 || point.x>=Floormap.Map.GetLength(0) || point.y<0 || point.y>= Floormap.Map.GetLength(1) || Floormap.Map[(int)point.x,(int)point.y]==null)
 				{
 					Nodes[Y*(int)MapSize.y+X].SetInvisible();
 				}//Show explored levels

@@ -80,13 +80,10 @@ public class MovementBase : MonoBehaviour
 
     public virtual void Update()
     {
-		// Once set, inDialogue is never cleared here, so Select stops triggering Interact for good
-		// after the first dialogue.
-		if (GameManager.InDialogue) {
-			inDialogue = true;
-		}
         if(!GameManager.Paused())
             HandleMovement();
+		// Taken after HandleMovement, so the Select press that ends a dialogue does not start it again.
+		inDialogue = GameManager.InDialogue;
         
     }
 

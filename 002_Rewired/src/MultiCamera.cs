@@ -54,6 +54,7 @@ public class MultiCamera : CameraBase
 
 	void Start ()
 	{
+		base.Start();
 		UnmodifiedPosition = transform.position;
 		CameraCenter = transform.position;
 		// Input for the zoom button is read from the first Rewired player.

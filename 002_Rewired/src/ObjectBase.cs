@@ -154,6 +154,7 @@ public class ObjectBase : MonoBehaviour {
 		// Kicks the camera along the direction from the camera to this object, at strength
 		// DeathKickback.
 		Camera.main.SendMessage("Kickback",(Camera.main.transform.position - transform.position).normalized * -DeathKickback);
+		Player.AddScore(PointValue);
 
 		if(DeathEffect != null){
 			Instantiate(DeathEffect,transform.position,Quaternion.identity);

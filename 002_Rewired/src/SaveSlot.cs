@@ -27,7 +27,8 @@ public class SaveSlot : MonoBehaviour {
 
 	void Start () {
 
-        if (File.Exists(GameManager.GetSaveFileName(Slot)))
+        // StartNew leaves an empty file until the game saves.
+        if (File.Exists(GameManager.GetSaveFileName(Slot)) && new FileInfo(GameManager.GetSaveFileName(Slot)).Length > 0)
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(GameManager.GetSaveFileName(Slot), FileMode.Open);

@@ -61,7 +61,7 @@ namespace UnityEngine
         internal static void Reset() { lockState = CursorLockMode.None; visible = true; }
     }
 
-    // OnGUI is never called here: the current event carries no key
+    // the current GUI event: the key of each key press that Input.GUIEvents hands to OnGUI
     public class Event
     {
         public KeyCode keyCode;

@@ -33,7 +33,7 @@ namespace UnityEngine
         public static void LoadScene(int buildIndex) => SceneManager.Load(buildIndex);
 
         // one frame: pending Starts, fixed steps (FixedUpdate, physics), agents, Update, coroutines,
-        // LateUpdate, destroys, a scene activation, then the input's previous state
+        // LateUpdate, OnGUI for key presses, destroys, a scene activation, then the input's previous state
         public static void Step(float dt = 1f / 60f)
         {
             Time.BeginFrame(dt);
@@ -50,6 +50,7 @@ namespace UnityEngine
             World.Each("Update");
             World.RunCoroutines();
             World.Each("LateUpdate");
+            Input.GUIEvents();
             World.DestroyDue();
             SceneManager.ActivatePending();
             Input.EndFrame();

@@ -33,6 +33,14 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static void ResetInputAxes() => zeroed = true;
 
+        // OnGUI once for each key that went down this frame, with Event.current carrying the key
+        internal static void GUIEvents()
+        {
+            foreach (KeyCode k in new List<KeyCode>(keys))
+                if (!lastKeys.Contains(k)) { Event.current.keyCode = k; World.Each("OnGUI"); }
+            Event.current.keyCode = KeyCode.None;
+        }
+
         internal static void EndFrame()
         {
             lastButtons.Clear();

@@ -228,7 +228,7 @@ namespace UnityEngine
                     if (p.Item1 != null) Send(p.Item2, "OnCollisionExit", new Collision { gameObject = p.Item1.gameObject, collider = p.Item1 });
                 }
 
-            // (2) triggers: overlapping pairs with a trigger and a body on at least one side
+            // (2) triggers: overlapping pairs with a trigger and a body on at least one side, not parts of one body
             List<Collider> cols = Colliders();
             var boxes = cols.ConvertAll(c => c.bounds);
             var overlapping = new HashSet<(Collider, Collider)>();
@@ -236,7 +236,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap(boxes[i], boxes[j], -1) && (HasBody(a) || HasBody(b)))
+                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlap(boxes[i], boxes[j], -1) && (HasBody(a) || HasBody(b))
+                        && (a.attachedRigidbody == null || a.attachedRigidbody != b.attachedRigidbody))
                         overlapping.Add((a, b));
                 }
             var was = triggers;
