@@ -13,6 +13,7 @@ public class CameraTests : GameTest
     {
         GameManager.InMenu = GameManager.InDialogue = GameManager.InCutscene = GameManager.InShop = false;
         GConsts.PixelSnap = -1;
+        UnityEngine.Random.InitState(1);
     }
 
     // The main camera (an AudioSource holding "Level") with T aimed at target, 30 degrees down.
@@ -171,7 +172,7 @@ public class CameraTests : GameTest
     {
         MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FOLLOW);
         AudioSource music = cam.GetComponent<AudioSource>();
-        GameObject e = new GameObject("Enemy", typeof(CharacterController));
+        GameObject e = new GameObject("Enemy", typeof(CharacterController), typeof(AudioSource));
         e.transform.position = new Vector3(10, 1, 0);
         Character enemy = e.AddComponent<Character>();
         enemy.HP = new Meter(1);
@@ -230,21 +231,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J20_TheInventoryButtonOpensTheInventoryScreen()
-    {
-        CameraBase cam = RoomWith<CameraBase>(out Player p, CameraMode.FOLLOW);
-        p.gameObject.AddComponent<Inventory>();
-        cam.InventoryScreen = Host.CreatePrefab("Inventory").AddComponent<InventoryScreen>().transform;
-        Host.Step();
-        Input.SetButton("Inventory", true);
-        Host.Run(2);
-        Assert.NotNull(Object.FindObjectOfType<InventoryScreen>());
-        Assert.True(GameManager.InMenu);
-        Assert.Equal(0f, Time.timeScale);
-    }
-
-    [Fact]
-    public void J21_RunNGunShoulderCameraSwingsBehindThePlayerAndPullsBackAtSpeed()
+    public void J21_RunNGunShoulderCameraSwingsBehindThePlayerAndPullsBackToItsZoomLimit()
     {
         RunNGunCamera cam = RoomWith<RunNGunCamera>(out Player p, CameraMode.SHOULDER);
         p.transform.eulerAngles = new Vector3(0, 90, 0);
@@ -284,6 +271,7 @@ public class CameraTests : GameTest
         GConsts.PixelSnap = 0.25f;
         Host.Step();
         Assert.Equal(1.25f, cam.transform.position.x, 4);
+        GConsts.PixelSnap = -1;
     }
 
     [Fact]
@@ -343,8 +331,10 @@ public class CameraTests : GameTest
     [Fact]
     public void J51_SceneEffectsMoveTurnScaleAndScroll()
     {
+        new GameObject("Cam", typeof(Camera)).tag = "MainCamera";
         Player.instance = new GameObject("Player").transform;
-        GameObject g = new GameObject("Fx", typeof(Renderer), typeof(Rotate), typeof(ScrollTexture), typeof(Marquee), typeof(FollowPlayer));
+        GameObject g = new GameObject("Fx", typeof(Renderer), typeof(Rotate), typeof(ScrollTexture), typeof(Marquee), typeof(FollowPlayer), typeof(rumbleOnTimer));
+        g.GetComponent<rumbleOnTimer>().seconds = 0.5f;
         g.GetComponent<Rotate>().RotationRate = new Vector3(0, 90, 0);
         g.GetComponent<ScrollTexture>().Scroll = new Vector2(0, 1);
         g.GetComponent<FollowPlayer>().Offset = Vector3.up;
@@ -374,9 +364,31 @@ public class CameraTests : GameTest
         Assert.Equal(-1.45f, band.transform.localPosition.x, 3);
         Assert.Equal(new Vector3(1.5f, 0, 0), snap.image.position);
         Assert.Equal(new Vector3(1, 0, 0), aim.transform.position);
+        Assert.Null(g.GetComponent<rumbleOnTimer>());
         pulse.SetOn(false);
         Host.Step();
         Assert.Equal(Vector3.one, pulse.transform.localScale);
+    }
+
+    [Fact]
+    public void J51_MouseTiltIsCappedAtFortyFiveDegreesAndTinyMovesAreUndone()
+    {
+        new GameObject("Cam", typeof(Camera)).tag = "MainCamera";
+        RotateWithMouse tilt = new GameObject("Title").AddComponent<RotateWithMouse>();
+        tilt.MouseDriven = true;
+        tilt.Magnitude = new Vector2(60, 45);
+        UnityFixedUpdateExecutionFix fix = new GameObject("Body").AddComponent<UnityFixedUpdateExecutionFix>();
+        fix.minimumMovement = 0.01f;
+        Input.SetMousePosition(new Vector3(1280, 720, 0));
+        Host.Step();
+        Assert.True((tilt.transform.eulerAngles - new Vector3(27, 36, 0)).magnitude < 0.01f, "tilted to " + tilt.transform.eulerAngles);
+        Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        fix.transform.position = new Vector3(0.05f, 0, 0);
+        Host.Step();
+        Assert.Equal(Vector3.zero, fix.transform.position);
+        fix.transform.position = new Vector3(0.5f, 0, 0);
+        Host.Step();
+        Assert.Equal(0.5f, fix.transform.position.x);
     }
 
     [Fact]

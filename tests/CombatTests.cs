@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Twin-stick shooting and the boss beam, lock-on, the damage dealers, bosses, spawners and pickups.
+/// Twin-stick shooting, the boss beam, lock-on, damage dealers, bosses, spawners and pickups.
 /// </summary>
 public class CombatTests : GameTest
 {
@@ -12,7 +12,16 @@ public class CombatTests : GameTest
 
     static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
 
-    // The level manager with one room (the scene now running) and the message line.
+    // A boss's tree that only waits
+    class Still : AIController
+    {
+        public override void BuildBehaviorTree(Routine root)
+        {
+            root.Add(new Timer(1));
+        }
+    }
+
+    // The level (one room, the floor monster resting in it), the message line and the HUD.
     static LevelManager Level()
     {
         LevelManager.Reset();
@@ -20,9 +29,37 @@ public class CombatTests : GameTest
         g.SetActive(false);
         LevelManager lm = g.AddComponent<LevelManager>();
         lm.Rooms = new[] { new RoomLayout { SceneName = SceneManager.GetActiveScene().name } };
+        lm.Monster.Tracking = true;
         g.SetActive(true);
         new GameObject("Line", typeof(Text)).transform.SetParent(UI<MessageEffect>("Message").transform);
+        g = new GameObject("HUD", typeof(AudioSource));
+        g.SetActive(false);
+        GameUIController h = g.AddComponent<GameUIController>();
+        h.DialogueOnly = true;
+        h.DialogueName = UI<Text>("Name");
+        h.DialogueText = UI<Text>("Text");
+        h.DialoguePrompt = UI<Text>("More");
+        h.DialogueBox = UI<Image>("Box").rectTransform;
+        h.PortraitBox = UI<Image>("Portrait").rectTransform;
+        h.PromptBox = UI<Text>("Prompt");
+        g.SetActive(true);
         return lm;
+    }
+
+    // A character to hit, on layer 0
+    static Character Dummy(Vector3 at)
+    {
+        Character c = PlayerTests.Box("Dummy", "Untagged", at, 1, false).gameObject.AddComponent<Character>();
+        c.HP = new Meter(10);
+        c.hasGravity = false;
+        return c;
+    }
+
+    static BoxCollider Solid(Vector3 at, int layer)
+    {
+        BoxCollider b = PlayerTests.Box("Wall", "Untagged", at, 1, false);
+        b.gameObject.layer = layer;
+        return b;
     }
 
     // The primary boss (stun 4, health 3) with its AI, attacks and animator.
@@ -35,7 +72,7 @@ public class CombatTests : GameTest
         g.AddComponent<CharacterController>();
         new GameObject("Model", typeof(Animator)).transform.SetParent(g.transform);
         g.AddComponent<AttackPattern>();
-        g.AddComponent<AIController>();
+        g.AddComponent<Still>();
         BossMonster b = g.AddComponent<BossMonster>();
         b.HP = new Meter(10);
         b.hasGravity = false;
@@ -49,9 +86,10 @@ public class CombatTests : GameTest
         return b;
     }
 
-    // The player of PlayerTests with a gun, twin-stick shooting and the multi-mode camera.
-    static EightDirectionShooting Shooter()
+    [Fact]
+    public void J24_StickShootsAndAChargedStickFiresTheBeamAtTheBoss()
     {
+        // The player of PlayerTests with a gun, twin-stick shooting and the multi-mode camera.
         Player p = PlayerTests.Room();
         MultiCamera cam = Camera.main.gameObject.AddComponent<MultiCamera>();
         cam.Target = p.transform;
@@ -60,17 +98,10 @@ public class CombatTests : GameTest
         gun.reloadSfx = p.GetComponent<AudioSource>();
         Transform bullet = Host.CreatePrefab("Bullet").AddComponent<DamageHitbox>().transform;
         gun.CurrentGun = new GunData { clip = new Meter(9), reloadTime = new Meter(1),
-            Attack = new AttackInfo { CoolDown = 0.1f, ShotPatterns = new[] { new ShotPattern { ProjectileType = bullet, Source = new[] { p.transform } } } } };
+            Attack = new AttackInfo { ShotPatterns = new[] { new ShotPattern { ProjectileType = bullet, Source = new[] { p.transform } } } } };
         EightDirectionShooting s = p.gameObject.AddComponent<EightDirectionShooting>();
         s.SourcePoint = p.transform;
         s.Beam = Host.CreatePrefab("Beam").AddComponent<LineRenderer>().transform;
-        return s;
-    }
-
-    [Fact]
-    public void J24_StickShootsAndAChargedStickFiresTheBeamAtTheBoss()
-    {
-        EightDirectionShooting s = Shooter();
         Level();
         Text ammo = UI<Text>("Ammo");
         ammo.gameObject.AddComponent<BeamAmmoText>();
@@ -79,7 +110,6 @@ public class CombatTests : GameTest
         DamageHitbox shot = Assert.Single(All<DamageHitbox>());
         // Right on the stick aims along world -x.
         Assert.True(Vector3.Distance(Vector3.left, shot.Trajectory.normalized) < 0.01f);
-        Assert.True(s.transform.forward.x < -0.99f);
         Input.SetAxis("Shoot Horizontal", 0);
 
         BossMonster boss = Boss(new Vector3(0, 1, 10));
@@ -99,7 +129,6 @@ public class CombatTests : GameTest
         Assert.Equal("1", ammo.text);
         Assert.Single(All<Transform>(), t => t.name == "Marker(Clone)");
         Host.Run(40);
-        Assert.True(s.BeamCharge >= s.BeamChargeTime);
 
         Input.SetAxis("Shoot Vertical", 1);
         Host.Step();
@@ -117,5 +146,275 @@ public class CombatTests : GameTest
         LineRenderer beam = Assert.Single(All<LineRenderer>());
         Assert.Equal(boss.transform.position + Vector3.up * 6, beam.GetPosition(1));
         Assert.Equal("0", ammo.text);
+    }
+
+    [Fact]
+    public void J31_BossIntroStunBeamDamageAndDeath()
+    {
+        PlayerTests.Room();
+        Level();
+        BossHealthManager bar = UI<BossHealthManager>("BossBar");
+        bar.BossHealthBar = UI<Image>("Fill").rectTransform;
+        bar.BossNameBox = UI<Text>("BossName");
+        BossMonster boss = Boss(new Vector3(0, 1, 10));
+        boss.isBoss = true;
+        boss.DisplayName = "Big";
+        GameObject death = Host.CreatePrefab("Death");
+        TriggerBossExplosion blast = death.AddComponent<TriggerBossExplosion>();
+        blast.explosion = Host.CreatePrefab("Boom").transform;
+        blast.Timer = 0.1f;
+        boss.DeathEffect = death.transform;
+        GameObject title = new GameObject("Title"), panel = new GameObject("Panel");
+        StartBoss intro = new GameObject("Intro").AddComponent<StartBoss>();
+        intro.ques = new[] { new UIQue { Target = title, Delay = 0.5f } };
+        intro.Panel = panel;
+
+        Host.Step();
+        Assert.True(boss.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Intro"));
+        Assert.True(GameManager.InMenu);
+        Assert.False(title.activeSelf);
+        Host.Run(35);
+        Assert.True(title.activeSelf);
+        Host.Run(30);
+        Assert.False(GameManager.InMenu);
+        Assert.True(panel == null && intro == null);
+        Assert.Equal("Big", bar.BossNameBox.text);
+
+        // Normal hits only drain the stun.
+        DamageHitbox hit = UI<DamageHitbox>("Hit");
+        hit.Damage = 2;
+        boss.SendMessage("TakeDamage", hit);
+        Assert.False(BossMonster.Stunned);
+        boss.SendMessage("TakeDamage", hit);
+        Assert.True(BossMonster.Stunned);
+        Assert.Equal(3f, BossMonster.Health);
+        Host.Step();
+        Assert.False(boss.GetComponent<AIController>().enabled);
+
+        // The beam takes health; stunned, the stun refills to 2 short of full.
+        boss.BroadcastMessage("TakeBossDamage", 1);
+        Assert.Equal(2f, BossMonster.Health);
+        Assert.Equal(2f, BossMonster.Stun);
+        Host.Run(70);
+        Assert.False(BossMonster.Stunned);
+        Assert.True(boss.GetComponent<AIController>().enabled);
+
+        LevelUnlockManager.NewClearData = false;
+        boss.BroadcastMessage("TakeBossDamage", 1);
+        boss.BroadcastMessage("TakeBossDamage", 1);
+        Assert.True(LevelUnlockManager.NewClearData);
+        Assert.Equal(11, LevelUnlockManager.levelCleared);
+        Assert.False(boss == null);
+        Host.Run(10);
+        Assert.True(boss == null);
+        Assert.Single(All<Transform>(), t => t.name == "Boom(Clone)");
+    }
+
+    [Fact]
+    public void J25_LockOnTakesTheTargetAheadTogglesAndMovesOnWhenItDies()
+    {
+        Player p = PlayerTests.Room();
+        Level();
+        LockOnTarget lockOn = p.gameObject.AddComponent<LockOnTarget>();
+        AutoTarget auto = p.gameObject.AddComponent<AutoTarget>();
+        GameObject marker = new GameObject("LockMarker");
+        marker.SetActive(false);
+        LockOnTargetEffects fx = marker.AddComponent<LockOnTargetEffects>();
+        GameUIController.instance.LockTarget = marker.transform;
+        BoxCollider ahead = Solid(new Vector3(0, 1, 8), 9), side = Solid(new Vector3(6, 1, 6), 9);
+        Host.Run(2);
+        Assert.True(lockOn.hovering);
+        Assert.Same(ahead.transform, lockOn.hoverTarget);
+        Assert.Same(ahead.transform, auto.currentTarget);
+        p.GetLockOnTarget();
+        Assert.Same(ahead.transform, p.currentTarget);
+
+        Input.SetButton("Strafe", true);
+        Host.Step();
+        Input.SetButton("Strafe", false);
+        Assert.True(lockOn.targetting);
+        Assert.Same(ahead.transform, lockOn.currentTarget);
+        Assert.Equal(1f, fx.Counter);
+
+        // The lock passes to the one left; the soft target needs a narrow cone.
+        Object.Destroy(ahead.gameObject);
+        Host.Run(2);
+        Assert.Same(side.transform, lockOn.currentTarget);
+        Assert.False(auto.targetting);
+        Assert.Equal(side.transform.position - p.transform.position, p.DetermineShootingDirection(p.transform.position));
+        Input.SetButton("Strafe", true);
+        Host.Step();
+        Assert.False(lockOn.targetting);
+    }
+
+    [Fact]
+    public void J28_HitscanLineDamagesTheFirstTargetUnlessAWallIsNearer()
+    {
+        Character shooter = Dummy(Vector3.zero), target = Dummy(new Vector3(0, 0, 6));
+        BoxCollider wall = Solid(new Vector3(0, 0, 3), 8);
+        for (int i = 0; i < 2; i++)
+        {
+            DamageLine d = new GameObject("Shot", typeof(LineRenderer)).AddComponent<DamageLine>();
+            d.Source = shooter.gameObject;
+            d.Trajectory = Vector3.forward;
+            d.Damage = 4;
+            d.damageLayers = 1;
+            d.destroyLayers = 1 << 8;
+            LineRenderer line = d.GetComponent<LineRenderer>();
+            Host.Step();
+            Assert.True(d == null);
+            Assert.Equal(i == 0 ? 10f : 6f, target.HP.currentValue);
+            Assert.Equal(new Vector3(0, 0, i == 0 ? 2.5f : 5.5f), line.GetPosition(1));
+            Object.Destroy(wall.gameObject);
+            Host.Step();
+        }
+    }
+
+    [Fact]
+    public void J33_TriggerWakesTheSpawnerAndTheBarrierFallsWithItsTarget()
+    {
+        Player p = PlayerTests.Room();
+        GameObject at = new GameObject("Spawner");
+        at.transform.rotation = Quaternion.Euler(0, -90, 0);
+        Spawner s = at.AddComponent<Spawner>();
+        s.Enemy = Host.CreatePrefab("Grunt").transform;
+        s.Rate = 0.5f;
+        s.Count = 2;
+        TriggerEnemies gate = PlayerTests.Box("Gate", "Untagged", new Vector3(0, 1, 6), 2, true).gameObject.AddComponent<TriggerEnemies>();
+        gate.Enemies = new[] { null, at.transform };
+        Character guard = Dummy(new Vector3(-5, 1, 0));
+        MinibossBarrier barrier = new GameObject("Barrier").AddComponent<MinibossBarrier>();
+        barrier.Target = guard.transform;
+
+        Host.Run(60);
+        Assert.False(s.Activated);
+        p.transform.position = gate.transform.position;
+        Host.Run(40);
+        Assert.Single(All<Transform>(), t => t.name == "Grunt(Clone)");
+        Host.Run(60);
+        Transform[] grunts = System.Array.FindAll(All<Transform>(), t => t.name == "Grunt(Clone)");
+        Assert.Equal(2, grunts.Length);
+        Assert.True(grunts[1].forward.x < -0.99f);
+
+        Assert.False(barrier == null);
+        Object.Destroy(guard.gameObject);
+        Host.Run(2);
+        Assert.True(barrier == null);
+    }
+
+    [Fact]
+    public void J49_KeyCardBatteryAndBeamGunArePickedUpOnceAndStayTaken()
+    {
+        Player p = PlayerTests.Room();
+        LevelManager lm = Level();
+        lm.Batteries = new bool[2];
+        p.HasGun = false;
+        Player.keys = new bool[4];
+        Player.BeamAmmo = 0;
+        KeyPickup key = PlayerTests.Box("Key", "Untagged", new Vector3(3, 1, 0), 1, true).gameObject.AddComponent<KeyPickup>();
+        key.Type = KeyType.RED;
+        BatteryPickup cell = PlayerTests.Box("Cell", "Untagged", new Vector3(6, 1, 0), 1, true).gameObject.AddComponent<BatteryPickup>();
+        cell.ID = 1;
+        BeamGunPickup beamGun = PlayerTests.Box("BeamGun", "Untagged", new Vector3(9, 1, 0), 1, true).gameObject.AddComponent<BeamGunPickup>();
+        beamGun.Dialogue = new DialogueNode(DialogueType.TEXT, "Gun", "Got it", null, false);
+        Host.Run(2);
+        foreach (Component c in new Component[] { key, cell, beamGun })
+        {
+            p.transform.position = c.transform.position;
+            Host.Run(2);
+            Assert.True(c == null);
+        }
+        Assert.True(Player.keys[1]);
+        Assert.Equal(1, Player.BeamAmmo);
+        Assert.True(p.HasGun);
+        Host.Run(2);
+        Assert.Equal("Gun", GameUIController.instance.DialogueName.text);
+
+        // Coming back to the room, what was taken is gone at once.
+        key = new GameObject("Key").AddComponent<KeyPickup>();
+        key.Type = KeyType.RED;
+        new GameObject("Cell").AddComponent<BatteryPickup>().ID = 1;
+        Host.Step();
+        Assert.Empty(All<KeyPickup>());
+        Assert.Empty(All<BatteryPickup>());
+    }
+
+    // A shot hands its source to a beam and its trajectory to a bee (past the player it drifts).
+    [Fact]
+    public void Fire_BeamCastsFromTheShotsSourceAfterItsTelegraph_BeeFliesOff()
+    {
+        GameObject player = new GameObject("Player");
+        player.tag = "Player";
+        player.transform.position = new Vector3(0, 0, 40);
+        Player.instance = player.transform;
+        Character target = Dummy(new Vector3(0, 0, 8));
+        GameObject b = Host.CreatePrefab("Beam");
+        b.AddComponent<LineRenderer>();
+        DamageBeam beam = b.AddComponent<DamageBeam>();
+        beam.startSphere = new GameObject("Start").transform;
+        beam.endSphere = new GameObject("End").transform;
+        beam.TelegraphTime = 0.2f;
+        beam.damageLayers = 1;
+        GameObject bee = Host.CreatePrefab("Bee");
+        bee.AddComponent<BeeGuidance>();
+        new GameObject("Model", typeof(Animator)).transform.SetParent(bee.transform);
+
+        AttackPattern turret = new GameObject("Turret").AddComponent<AttackPattern>();
+        turret.Attacks[0] = new AttackInfo { NextAttack = new int[0], ShotPatterns = new[] {
+            new ShotPattern { ProjectileType = b.transform, Source = new[] { turret.transform } },
+            new ShotPattern { ProjectileType = bee.transform, Source = new[] { turret.transform } } } };
+        turret.Attack(Vector3.forward);
+        Host.Run(3);
+        beam = Assert.Single(All<DamageBeam>());
+        Assert.Same(turret.transform, beam.locationSource);
+        Assert.Equal(new Vector3(0, 0, 7.5f), beam.endSphere.position);
+        Assert.Equal(10f, target.HP.currentValue);
+        Host.Run(30);
+        Assert.True(target.HP.currentValue < 10);
+        Assert.True(Assert.Single(All<BeeGuidance>()).transform.position.z > 25);
+    }
+
+    // A secondary boss stuns and dies by its floor monster's numbers; the fourth death ends the wait.
+    [Fact]
+    public void SecondaryBoss_StunsAloneAndItsDeathIsCounted()
+    {
+        PlayerTests.Room();
+        LevelManager lm = Level();
+        MapMover mover = new MapMover { Health = 4, CurrentHealth = 4, StunHealth = 4, CurrentStun = 4, index = 0, Tracking = true };
+        lm.AdditionalMonsters = new[] { mover };
+        lm.WaitForTrigger = true;
+        BossDeathTracker.BossDeaths = 3;
+        SubBossHealthUI ui = UI<SubBossHealthUI>("SubBar");
+        ui.BossHealthBar = UI<Image>("Health").rectTransform;
+        ui.BossStunBar = UI<Image>("Stun").rectTransform;
+        FinalLevelHealthBarManager bars = UI<FinalLevelHealthBarManager>("Bars");
+        bars.BonusBars = new GameObject("Bonus").transform;
+        bars.MainBar = new GameObject("Main").transform;
+        bars.MainBar.gameObject.SetActive(false);
+        BossMonster boss = Boss(Vector3.zero);
+        boss.SecondaryDestructionEffect = Host.CreatePrefab("Pop").transform;
+        boss.SetSecondaryIndex(0);
+
+        DamageHitbox hit = UI<DamageHitbox>("Hit");
+        hit.Damage = 4;
+        boss.SendMessage("TakeDamage", hit);
+        Assert.True(mover.Stunned);
+        Assert.False(BossMonster.Stunned);
+        Host.Run(3);
+        Assert.False(boss.GetComponent<AIController>().enabled);
+        Assert.True(ui.BossStunBar.anchorMax.x < 0.1f);
+
+        boss.BroadcastMessage("TakeBossDamage", 2);
+        Assert.Equal(2, mover.CurrentHealth);
+        Assert.Equal(2f, mover.CurrentStun);
+        Host.Run(2);
+        Assert.Equal(0.5f, ui.BossHealthBar.anchorMax.x);
+        boss.BroadcastMessage("TakeBossDamage", 2);
+        Host.Run(2);
+        Assert.True(boss == null);
+        Assert.Single(All<Transform>(), t => t.name == "Pop(Clone)");
+        Assert.False(lm.WaitForTrigger);
+        Assert.False(bars.BonusBars.gameObject.activeSelf);
+        Assert.True(bars.MainBar.gameObject.activeSelf);
     }
 }

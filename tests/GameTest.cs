@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of every test: a fresh engine world and an empty save folder.
+/// Base of every test: a fresh engine world, an empty save folder and a new run's game state.
 /// </summary>
 public abstract class GameTest
 {
@@ -17,5 +17,7 @@ public abstract class GameTest
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         Host.Reset();
+        GameManager.Reset();
+        LevelManager.Reset();
     }
 }

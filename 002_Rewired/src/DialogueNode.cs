@@ -17,12 +17,10 @@ public class DialogueNode{
     public bool Pause = true;
     public float DisappearTime = 2;
     /// <summary>
-    /// Seeds Text with one empty line and Next with -1. The other constructors start both lists
-    /// empty.
+    /// XmlSerializer builds nodes with this and adds the file's lines and links to the lists it
+    /// finds, so both lists start empty here.
     /// </summary>
     public DialogueNode(){
-        Text.Add(string.Empty);
-        Next.Add(-1);
         return;
     }
     public DialogueNode(DialogueType t){

@@ -102,6 +102,7 @@ public class GameUIController : MonoBehaviour {
             }
             else if(player.GetComponent<LockOnTarget>().hovering) {
                 HoverTarget.position = Camera.main.WorldToScreenPoint(player.GetComponent<LockOnTarget>().hoverTarget.position + new Vector3(0, 4, 0));
+                HoverTarget.gameObject.SetActive(true);
             }
             else {
                 HoverTarget.gameObject.SetActive(false);

@@ -256,11 +256,12 @@ public class WeaponBase : MonoBehaviour
 			{
 				body.velocity = velocity;
 			}
+			// The trajectory goes first (knockback follows it), to every part that steers by it: the
+			// Damager and homing projectiles such as BeeGuidance.
+			projectile.BroadcastMessage("setTrajectory", velocity, SendMessageOptions.DontRequireReceiver);
 			Damager damager = projectile.GetComponentInChildren<Damager>();
 			if (damager != null)
 			{
-				// The trajectory goes first: knockback follows it.
-				damager.setTrajectory(velocity);
 				damager.setDamage(sp.ProjectileDamage);
 				damager.setKnockback(sp.ProjectileKnockback);
 				// A lifetime of 0 keeps the projectile's own.
@@ -269,6 +270,8 @@ public class WeaponBase : MonoBehaviour
 					damager.setLifetime(sp.ProjectileLifetime);
 				}
 				damager.SetSource(gameObject);
+				// A beam casts from the shot's source every frame.
+				damager.SetLocationSource(source);
 			}
 		}
 	}
