@@ -129,6 +129,17 @@ public class WeaponTests : GameTest
         Assert.Same(starter.Attack, combo.CurrentAttack);
         DamageHitbox shot = Assert.Single(Bullets());
         Assert.True(Vector3.Distance(Vector3.right, shot.Trajectory.normalized) < 0.01f);
+
+        // A press inside the attack's open window chains into the branch's next attack.
+        ComboWindow window = fighter.AddComponent<ComboWindow>();
+        window.WindowEnd = 1;
+        window.InputButton = "Attack2";
+        window.NextAttack = new AttackInfo { AttackRate = 0.5f, ShotPatterns = new[] { Pattern(fighter.transform, 1) } };
+        starter.Attack.ComboBranches.Add(window);
+        Input.SetButton("Attack2", true);
+        Host.Run(3);
+        Assert.Same(window.NextAttack, combo.CurrentAttack);
+        Assert.Equal(2, Bullets().Length);
     }
 
     [Fact]

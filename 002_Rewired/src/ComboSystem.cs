@@ -76,6 +76,8 @@ public class ComboSystem : WeaponBase
 			AttackInfo combo = CheckCombo(CurrentAttack);
 			if (combo != null)
 			{
+				CurrentAttack = combo;
+				Attack(transform.forward);
 			}
 		}
 		else
@@ -107,6 +109,7 @@ public class ComboSystem : WeaponBase
 			this.target = target;
 			if (CurrentAttack.TelegraphTimer > 0.0f)
 			{
+				TelegraphTimer = CurrentAttack.TelegraphTimer;
 				InTelegraph = true;
 			}
 			else
@@ -126,6 +129,7 @@ public class ComboSystem : WeaponBase
 			attackDirection = direction;
 			if (CurrentAttack.TelegraphTimer > 0.0f)
 			{
+				TelegraphTimer = CurrentAttack.TelegraphTimer;
 				InTelegraph = true;
 			}
 			else

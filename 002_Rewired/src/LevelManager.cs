@@ -2,18 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// One room of a level's layout: its scene, its floor cell and its four doors.
-/// </summary>
-[System.Serializable]
-public class RoomLayout {
-	public string SceneName;
-	public int Floor;
-	public int X;
-	public int Y;
-	public KeyType[] Doors = new KeyType[] { KeyType.NODOOR, KeyType.NODOOR, KeyType.NODOOR, KeyType.NODOOR };
-}
-
-/// <summary>
 /// The level's settings and the state that outlives its room scenes. The first LevelManager of a
 /// level is kept from room to room, so its monsters, batteries and keys carry on; the copies in
 /// the other room scenes remove themselves.
