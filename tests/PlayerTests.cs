@@ -76,9 +76,15 @@ public class PlayerTests : GameTest
     public void J16_ComboMultiplierRisesWithScoreAndRunsOut()
     {
         Room();
-        Player.Score = 0;
-        Player.AddScore(10);
-        Player.AddScore(10);
+        // Two 10-point crates destroyed: the second scores at the risen multiplier.
+        for (int i = 0; i < 2; i++)
+        {
+            ObjectBase crate = new GameObject("Crate").AddComponent<ObjectBase>();
+            crate.HP = new Meter(1);
+            crate.PointValue = 10;
+            Host.Step();
+            crate.TakeDamage(1);
+        }
         Assert.Equal(21, Player.Score);
         Assert.Equal(1.2f, Player.Multiplier, 3);
         Host.Run(9 * 60);
