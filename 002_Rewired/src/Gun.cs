@@ -113,6 +113,22 @@ public class Gun : WeaponBase
 		return true;
 	}
 
+	// Each shot spends a round of the clip; the last round starts the reload and an empty clip
+	// fires nothing.
+	protected override bool SpendShot()
+	{
+		if (CurrentGun.clip.empty())
+		{
+			return false;
+		}
+		CurrentGun.clip.decrease(1);
+		if (CurrentGun.clip.empty())
+		{
+			CurrentGun.reloadTime.setToMax();
+		}
+		return true;
+	}
+
 	private void setCharacter(Character c)
 	{
 		character=c;

@@ -224,20 +224,9 @@ public class WeaponBase : MonoBehaviour
 	/// </summary>
 	public void Fire(Transform source, Vector3 direction, ShotPattern sp)
 	{
-		Gun gun = this as Gun;
-		if (gun != null)
+		if (!SpendShot())
 		{
-			// A gun spends a round of its clip on each shot; the last round starts the reload and an
-			// empty clip fires nothing.
-			if (gun.CurrentGun.clip.empty())
-			{
-				return;
-			}
-			gun.CurrentGun.clip.decrease(1);
-			if (gun.CurrentGun.clip.empty())
-			{
-				gun.CurrentGun.reloadTime.setToMax();
-			}
+			return;
 		}
 		Vector3[] directions = sp.AttackDirections;
 		if (directions == null || directions.Length == 0)
@@ -274,6 +263,12 @@ public class WeaponBase : MonoBehaviour
 				damager.SetLocationSource(source);
 			}
 		}
+	}
+
+	// What a shot costs; false stops it. Weapons with ammunition override it.
+	protected virtual bool SpendShot()
+	{
+		return true;
 	}
 
 	/// <summary>
