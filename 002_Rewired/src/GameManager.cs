@@ -113,15 +113,19 @@ public class GameManager : MonoBehaviour {
 		file.Close();
 	}
 
-	// The current slot's game, or null when the slot holds none (no file, the empty file that
-	// SaveSlot.StartNew makes, or an erased slot).
+	// False with no file, or with the empty file that SaveSlot.StartNew makes until the game saves.
+	public static bool HasSaveFile (int slot) {
+		string name = GetSaveFileName(slot);
+		return File.Exists(name) && new FileInfo(name).Length > 0;
+	}
+
+	// The current slot's game, or null when the slot holds none (no save file, or an erased slot).
 	static GameData ReadSave () {
-		string name = GetSaveFileName(SaveSlot);
-		if (!File.Exists(name) || new FileInfo(name).Length == 0) {
+		if (!HasSaveFile(SaveSlot)) {
 			return null;
 		}
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Open(name, FileMode.Open);
+		FileStream file = File.Open(GetSaveFileName(SaveSlot), FileMode.Open);
 		GameData data = (GameData)bf.Deserialize(file);
 		file.Close();
 		return data.Empty ? null : data;

@@ -27,8 +27,7 @@ public class SaveSlot : MonoBehaviour {
 
 	void Start () {
 
-        // StartNew leaves an empty file until the game saves.
-        if (File.Exists(GameManager.GetSaveFileName(Slot)) && new FileInfo(GameManager.GetSaveFileName(Slot)).Length > 0)
+        if (GameManager.HasSaveFile(Slot))
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(GameManager.GetSaveFileName(Slot), FileMode.Open);
