@@ -261,7 +261,14 @@ public class MovementTests : GameTest
         Assert.True(p.transform.position.x > 1.2f);
         Assert.InRange(p.transform.position.z, -0.1f, 0.1f);
 
+        // A strafe goes to the body's right and keeps the facing.
         Input.SetAxis("Move Vertical", 0);
+        Input.SetAxis("Move Horizontal", 1);
+        Host.Run(30);
+        Assert.True(p.transform.position.z < -1.2f);
+        Assert.InRange(p.transform.eulerAngles.y, 85f, 90f);
+
+        Input.SetAxis("Move Horizontal", 0);
         Input.SetAxis("Mouse X", -1);
         Host.Run(240);
         Assert.InRange(p.transform.eulerAngles.y, 270f, 275f);
@@ -271,8 +278,6 @@ public class MovementTests : GameTest
     public void J7_ShooterFacesTheCameraAndStrafes()
     {
         Scheme<ShooterControls>(out Player p);
-        // As just after a shot: Player does not turn toward its movement.
-        p.RecentShootTimer = 100;
         Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
         Input.SetAxis("Move Horizontal", 1);
         Host.Run(30);
@@ -297,7 +302,6 @@ public class MovementTests : GameTest
     {
         SixDegreesOfFreedom m = Scheme<SixDegreesOfFreedom>(out Player p);
         p.hasGravity = false;
-        p.RecentShootTimer = 100;
         p.AIR_MAX_SPEED = 4;
         p.AIR_ACC = 40;
         p.AIR_FRIC = 20;
@@ -335,6 +339,13 @@ public class MovementTests : GameTest
         Host.Run(30);
         Assert.Equal(yaw, p.transform.eulerAngles.y, 1);
         Near(p.transform.forward * 4, p.WalkMovement);
+
+        // Reverse drives backward and keeps the facing.
+        Input.SetAxis("Move Vertical", -1);
+        Host.Run(40);
+        Assert.Equal(yaw, p.transform.eulerAngles.y, 1);
+        Assert.True(Vector3.Dot(p.WalkMovement, p.transform.forward) < 0);
+        Input.SetAxis("Move Vertical", 0);
 
         Input.SetButton("Aim", true);
         Input.SetAxis("Mouse Y", 1);

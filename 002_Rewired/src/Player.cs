@@ -95,9 +95,10 @@ public override void Update () {
 		Cursor.lockState = CursorLockMode.Locked;
 		Cursor.visible = false;
 
-		// Turns toward movement only when RecentShootTimer has run out and movement is above 0.5.
+		// Turns toward movement only when RecentShootTimer has run out and movement is above 0.5,
+		// and not while a scheme that steers the body along its own axes is moving it.
 		// Otherwise the timer keeps counting down.
-		if (RecentShootTimer <= 0 && WalkMovement.magnitude > .5f)
+		if (RecentShootTimer <= 0 && WalkMovement.magnitude > .5f && !System.Array.Exists (GetComponents<MovementBase> (), m => m.enabled && (m is RunNGunControls || m is ShooterControls || m is SixDegreesOfFreedom || m is TankControls)))
 			transform.LookAt (transform.position + WalkMovement);
 		else
 			RecentShootTimer -= Time.deltaTime;
