@@ -61,19 +61,20 @@ public class WeaponTests : GameTest
         Assert.Equal(3, Bullets().Length);
     }
 
-    // ShootForward releases when SecondaryFire drops; a charged attack fires only if charged by then.
+    // SecondaryFire charges the secondary attack and ShootForward releases it when the button drops;
+    // it fires only if charged by then.
     [Fact]
-    public void J23_ChargedShotFiresOnlyWhenReleasedCharged()
+    public void J23_SecondaryFireChargesAndFiresOnlyWhenReleasedCharged()
     {
-        Gun gun = Player(new AttackInfo { NeedsCharge = true, TelegraphTimer = 0.3f });
+        Gun gun = Player(new AttackInfo { CoolDown = 0.1f });
+        AttackInfo charged = new AttackInfo { NeedsCharge = true, TelegraphTimer = 0.3f, ShotPatterns = new[] { Pattern(gun.transform, 1) } };
+        gun.CurrentGun.SecondaryAttack = charged;
         foreach (int held in new[] { 5, 30 })
         {
-            Input.SetAxis("Shoot", 1);
-            Host.Step();
-            Input.SetAxis("Shoot", 0);
             Input.SetAxis("SecondaryFire", 1);
             Host.Run(held);
             Assert.True(gun.InTelegraph);
+            Assert.Same(charged, gun.CurrentAttack);
             Input.SetAxis("SecondaryFire", 0);
             Host.Run(3);
         }
@@ -111,35 +112,58 @@ public class WeaponTests : GameTest
         Assert.True(ap.InTelegraph);
     }
 
+    // Asked every frame, as an enemy's AI does, the NextAttack chain comes back to the first attack
+    // once its rate has run out.
     [Fact]
-    public void J27_ComboStarterBeginsItsAttackFromIdle()
+    public void J26_NextAttackChainComesBackToTheFirstAttack()
+    {
+        GameObject enemy = new GameObject("Enemy");
+        AttackPattern ap = enemy.AddComponent<AttackPattern>();
+        AttackInfo first = new AttackInfo { AttackRate = 1f, NextAttack = new[] { 1 }, ShotPatterns = new[] { Pattern(enemy.transform, 1) } };
+        AttackInfo second = new AttackInfo { AttackRate = 0.5f, NextAttack = new[] { 0 }, ShotPatterns = new[] { Pattern(enemy.transform, 1) } };
+        ap.Attacks = new[] { first, second };
+        Transform target = new GameObject("Target").transform;
+        List<AttackInfo> started = new List<AttackInfo>();
+        for (int i = 0; i < 150; i++)
+        {
+            bool idle = !ap.AttackInProgress();
+            ap.Attack(target);
+            if (idle && ap.InTelegraph)
+                started.Add(ap.CurrentAttack);
+            Host.Step();
+        }
+        Assert.Equal(new[] { first, second, first, second }, started.GetRange(0, System.Math.Min(4, started.Count)));
+    }
+
+    // A starter's press from idle fires its attack along the facing and runs out; then, twice over,
+    // a press and a press in the attack's window chain into a follow-up that fires all three volleys.
+    [Fact]
+    public void J27_ComboStarterChainsIntoAFollowUpThatFiresEveryVolley_Twice()
     {
         GameObject fighter = new GameObject("Fighter");
         fighter.transform.rotation = Quaternion.Euler(0, 90, 0);
         ComboStarter starter = fighter.AddComponent<ComboStarter>();
         starter.InputButton = "Attack";
-        starter.Attack = new AttackInfo { AttackRate = 0.5f, ShotPatterns = new[] { Pattern(fighter.transform, 1) } };
-        ComboSystem combo = fighter.AddComponent<ComboSystem>();
-        combo.Starters = new List<ComboStarter> { starter };
-
-        Host.Run(3);
-        Assert.Null(combo.CurrentAttack);
-        Input.SetButton("Attack", true);
-        Host.Run(3);
-        Assert.Same(starter.Attack, combo.CurrentAttack);
-        DamageHitbox shot = Assert.Single(Bullets());
-        Assert.True(Vector3.Distance(Vector3.right, shot.Trajectory.normalized) < 0.01f);
-
-        // A press inside the attack's open window chains into the branch's next attack.
+        starter.Attack = new AttackInfo { AttackRate = 0.6f, ShotPatterns = new[] { Pattern(fighter.transform, 1) } };
         ComboWindow window = fighter.AddComponent<ComboWindow>();
-        window.WindowEnd = 1;
-        window.InputButton = "Attack2";
-        window.NextAttack = new AttackInfo { AttackRate = 0.5f, ShotPatterns = new[] { Pattern(fighter.transform, 1) } };
+        window.WindowStart = 0.1f;
+        window.WindowEnd = 0.4f;
+        window.InputButton = "Attack";
+        window.NextAttack = new AttackInfo { AttackRate = 0.3f, ShotPatterns = new[] { Pattern(fighter.transform, 3) } };
         starter.Attack.ComboBranches.Add(window);
-        Input.SetButton("Attack2", true);
-        Host.Run(3);
-        Assert.Same(window.NextAttack, combo.CurrentAttack);
-        Assert.Equal(2, Bullets().Length);
+        fighter.AddComponent<ComboSystem>().Starters = new List<ComboStarter> { starter };
+
+        int[] waits = { 60, 15, 60, 15, 60 };
+        int[] bullets = { 1, 2, 5, 6, 9 };
+        for (int i = 0; i < waits.Length; i++)
+        {
+            Input.SetButton("Attack", true);
+            Host.Step();
+            Input.SetButton("Attack", false);
+            Host.Run(waits[i]);
+            Assert.True(bullets[i] == Bullets().Length, "after press " + (i + 1) + ": " + Bullets().Length + " bullets");
+        }
+        Assert.True(Vector3.Distance(Vector3.right, Bullets()[0].Trajectory.normalized) < 0.01f);
     }
 
     [Fact]

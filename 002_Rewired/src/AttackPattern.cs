@@ -7,6 +7,17 @@ public class AttackPattern : WeaponBase
 
 	private delegate void OnCanAttack();
 
+	public override void Update()
+	{
+		base.Update();
+		// WeaponBase counts down the current attack's timer; the cooldowns of the others run out too.
+		foreach (AttackInfo a in Attacks)
+		{
+			if (a != CurrentAttack && a.AttackTimer > 0 && !GameManager.Paused())
+				a.AttackTimer -= Time.deltaTime;
+		}
+	}
+
 	public override bool BeginAttack()
 	{
 		// Starts only when the current attack's cooldown is over, no attack or telegraph is in

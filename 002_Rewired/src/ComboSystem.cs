@@ -76,6 +76,8 @@ public class ComboSystem : WeaponBase
 			AttackInfo combo = CheckCombo(CurrentAttack);
 			if (combo != null)
 			{
+				// The attack handed on from starts afresh the next time its button is pressed.
+				CurrentAttack.AttackTimer = 0.0f;
 				CurrentAttack = combo;
 				Attack(transform.forward);
 			}
@@ -116,9 +118,14 @@ public class ComboSystem : WeaponBase
 			{
 				InAttack = true;
 			}
-			// The counter starts one below VolleyAmt, so VolleyAmt 3 gives a counter of 2.
-			CurrentAttack.VolleyCounter = CurrentAttack.VolleyAmt - 1;
-			CurrentAttack.VolleyTimer = CurrentAttack.VolleyRate;
+			// The combo window counts from this start, and each shot pattern fires its VolleyAmt
+			// volleys, one every VolleyRate.
+			CurrentAttack.ComboTimer = 0.0f;
+			foreach (var sp in CurrentAttack.ShotPatterns)
+			{
+				sp.VolleyCounter = sp.VolleyAmt;
+				sp.VolleyTimer = sp.VolleyRate;
+			}
 		}
 	}
 
@@ -136,8 +143,12 @@ public class ComboSystem : WeaponBase
 			{
 				InAttack = true;
 			}
-			CurrentAttack.VolleyCounter = CurrentAttack.VolleyAmt - 1;
-			CurrentAttack.VolleyTimer = CurrentAttack.VolleyRate;
+			CurrentAttack.ComboTimer = 0.0f;
+			foreach (var sp in CurrentAttack.ShotPatterns)
+			{
+				sp.VolleyCounter = sp.VolleyAmt;
+				sp.VolleyTimer = sp.VolleyRate;
+			}
 		}
 	}
 }

@@ -69,10 +69,17 @@ public class Gun : WeaponBase
 		attackDirection = direction.normalized;
 		attackTowardsTarget = false;
 
-		// A direction only ever starts the primary attack, index 0.
-		if (canFire() && CurrentGun.Attack.AttackTimer <= 0.0f && !AttackInProgress() && AttackIndex==0)
+		// As with a target: index 0 starts the primary attack, index 1 the secondary.
+		if (canFire() && CurrentGun.Attack.AttackTimer <= 0.0f && !AttackInProgress())
 		{
-			SetCurrentAttack(CurrentGun.Attack);
+			if (AttackIndex == 0)
+			{
+				SetCurrentAttack(CurrentGun.Attack);
+			}
+			if (AttackIndex == 1)
+			{
+				SetCurrentAttack(CurrentGun.SecondaryAttack);
+			}
 		}
 	}
 
