@@ -293,6 +293,19 @@ public class CameraTests : GameTest
         Assert.Equal(0f, eyes.transform.localEulerAngles.y, 2);
     }
 
+    // A scheme switches the camera's mode as it is enabled; a camera without modes takes no notice.
+    [Fact]
+    public void J22_ASchemeSwitchLogsNothingOnACameraWithoutModes()
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        RoomWith<SideView>(out Player p, CameraMode.FOLLOW);
+        Host.Step();
+        Console.SetOut(console);
+        Assert.DoesNotContain("has no receiver", log.ToString());
+    }
+
     [Fact]
     public void J22_AWallOnLayerEightPullsTheFollowCameraInFrontOfIt()
     {
@@ -368,6 +381,17 @@ public class CameraTests : GameTest
         pulse.SetOn(false);
         Host.Step();
         Assert.Equal(Vector3.one, pulse.transform.localScale);
+    }
+
+    [Fact]
+    public void J51_RumbleOnTimerShakesTheCameraWhenItRunsOut()
+    {
+        MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FIXED);
+        new GameObject("Quake").AddComponent<rumbleOnTimer>().seconds = 0.5f;
+        Host.Run(20);
+        Vector3 still = cam.transform.position;
+        Host.Run(12);
+        Assert.True((cam.transform.position - still).magnitude > 0.1f, "camera at " + cam.transform.position);
     }
 
     [Fact]

@@ -187,6 +187,7 @@ public class CombatTests : GameTest
         Assert.False(BossMonster.Stunned);
         boss.SendMessage("TakeDamage", hit);
         Assert.True(BossMonster.Stunned);
+        Assert.Equal(10f, Camera.main.GetComponent<CameraBase>().FreezeTime);
         Assert.Equal(3f, BossMonster.Health);
         Host.Step();
         Assert.False(boss.GetComponent<AIController>().enabled);
@@ -195,6 +196,8 @@ public class CombatTests : GameTest
         boss.BroadcastMessage("TakeBossDamage", 1);
         Assert.Equal(2f, BossMonster.Health);
         Assert.Equal(2f, BossMonster.Stun);
+        Host.Step();
+        Assert.Equal(2f / 3f, bar.BossHealthBar.anchorMax.x, 3);
         Host.Run(70);
         Assert.False(BossMonster.Stunned);
         Assert.True(boss.GetComponent<AIController>().enabled);
@@ -278,6 +281,10 @@ public class CombatTests : GameTest
         at.transform.rotation = Quaternion.Euler(0, -90, 0);
         Spawner s = at.AddComponent<Spawner>();
         s.Enemy = Host.CreatePrefab("Grunt").transform;
+        Character grunt = s.Enemy.gameObject.AddComponent<Character>();
+        grunt.HP = new Meter(1);
+        grunt.MOVE_MAX_SPEED = 4;
+        s.SpeedPercentage = 0.5f;
         s.Rate = 0.5f;
         s.Count = 2;
         TriggerEnemies gate = PlayerTests.Box("Gate", "Untagged", new Vector3(0, 1, 6), 2, true).gameObject.AddComponent<TriggerEnemies>();
@@ -295,6 +302,7 @@ public class CombatTests : GameTest
         Transform[] grunts = System.Array.FindAll(All<Transform>(), t => t.name == "Grunt(Clone)");
         Assert.Equal(2, grunts.Length);
         Assert.True(grunts[1].forward.x < -0.99f);
+        Assert.Equal(-2f, grunts[1].GetComponent<Character>().WalkMovement.x, 3);
 
         Assert.False(barrier == null);
         Object.Destroy(guard.gameObject);
@@ -400,7 +408,8 @@ public class CombatTests : GameTest
         boss.SendMessage("TakeDamage", hit);
         Assert.True(mover.Stunned);
         Assert.False(BossMonster.Stunned);
-        Host.Run(3);
+        // The stun's hit freeze stops time for 10 frames.
+        Host.Run(12);
         Assert.False(boss.GetComponent<AIController>().enabled);
         Assert.True(ui.BossStunBar.anchorMax.x < 0.1f);
 

@@ -115,7 +115,10 @@ public class LevelManagerTests : GameTest
                 sm.NorthSpawner = Spot("N", 0, 9).transform; sm.SouthSpawner = Spot("S", 0, -9).transform;
                 sm.WestSpawner = Spot("W", -9, 0).transform; sm.EastSpawner = Spot("E", 9, 0).transform;
                 sm.CenterSpawner = Spot("C", 0, 0).transform;
-                sm.NorthDoor = sm.SouthDoor = sm.WestDoor = sm.EastDoor = Spot("Door", 0, 0).transform;
+                sm.NorthDoor = sm.SouthDoor = sm.WestDoor = Spot("Door", 0, 0).transform;
+                sm.EastDoor = Spot("East door", 10, 0).transform;
+                sm.EastDoor.gameObject.AddComponent<BoxCollider>();
+                sm.EastDoor.gameObject.AddComponent<Door>();
             });
             Make<DestroyOnMonster>("Seal", d => d.SpawnExplosion = blast);
         });
@@ -139,6 +142,8 @@ public class LevelManagerTests : GameTest
         Host.Step();
         Transform entered = Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Beast"));
         Assert.Equal(new Vector3(9, 0, 0), entered.position);                   // through the east door
+        Assert.False(SpawnManager.instance.EastDoor.GetComponent<BoxCollider>().enabled);
+        Assert.True(SpawnManager.instance.EastDoor.gameObject.activeSelf);
         Assert.True(lm.AdditionalMonsters[0].StartTimer < 100);                 // every mover is ticked
 
         // Paused, the clock stops.

@@ -121,6 +121,27 @@ public class PlayerTests : GameTest
         Assert.False(p.gameObject.activeSelf);
     }
 
+    // A hurtbox with DamageReciever hands the hitbox's push and its damage on to its owner.
+    [Fact]
+    public void J17_AHurtboxHandsTheHitAndItsPushToItsOwner()
+    {
+        Character owner = Box("Brute", "Untagged", Vector3.zero, 1, false).gameObject.AddComponent<Character>();
+        owner.HP = new Meter(3);
+        owner.hasGravity = false;
+        BoxCollider hurtbox = Box("Hurtbox", "Untagged", Vector3.zero, 1, true);
+        hurtbox.gameObject.layer = 10;
+        hurtbox.transform.SetParent(owner.transform);
+        hurtbox.gameObject.AddComponent<DamageReciever>();
+        DamageHitbox shot = Box("Shot", "Untagged", new Vector3(-1, 0, 0), 1.5f, true).gameObject.AddComponent<DamageHitbox>();
+        shot.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        shot.Damage = 1;
+        shot.KnockbackAmt = 4;
+        shot.damageLayers = 1 << 10;
+        Host.Run(2);
+        Assert.Equal(2f, owner.HP.currentValue);
+        Assert.True(owner.Knockback.x > 3.9f, "knocked back " + owner.Knockback);
+    }
+
     [Fact]
     public void J12_GrabbedBlockMovesWithInputAndLettingGoGivesControlBack()
     {

@@ -569,6 +569,27 @@ public class UITests : GameTest
 		Assert.False(GameManager.InCutscene);
 	}
 
+	// TELEPORT drops the path that an earlier MOVE gave the actor, so it stays where it was put.
+	[Fact]
+	public void J45_CutsceneTeleportDropsTheActorsPath()
+	{
+		PlayerTests.Room();
+		Box();
+		GameObject actor = new GameObject("Actor", typeof(CharacterController), typeof(UnityEngine.AI.NavMeshAgent));
+		actor.AddComponent<Character>().HP = new Meter(1);
+		Cutscene cut = new GameObject("Cutscene").AddComponent<Cutscene>();
+		cut.DialogueHolder = new GameObject("Holder").transform;
+		cut.references.Add(new CutsceneObjectReference { target = actor.transform });
+		CutsceneShot shot = new CutsceneShot { time = 2, cameraCommand = new CameraCommand { MoveType = CameraCommandType.STATIC, LookType = CameraCommandType.STATIC } };
+		shot.CutsceneCommands.Add(new CutsceneEvent { command = CutsceneEventType.MOVE, target = new Vector3(0, 0, 20) });
+		shot.CutsceneCommands.Add(new CutsceneEvent { command = CutsceneEventType.TELEPORT, target = new Vector3(5, 0, 0), Delay = 0.2f });
+		cut.Shots.Add(shot);
+		Host.Step();
+		cut.gameObject.SetActive(true);
+		Host.Run(60);
+		Assert.Equal(new Vector3(5, 0, 0), actor.transform.position);
+	}
+
 	[Fact]
 	public void J46_NpcReadsItsTreeFromXmlAndFollowsTheChoiceTaken()
 	{

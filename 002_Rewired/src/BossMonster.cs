@@ -65,9 +65,8 @@ public class BossMonster : Character
                     GetComponent<AttackPattern>().enabled = false;
                     GetComponent<AIController>().enabled = false;
                     MessageEffect.instance.DisplayMessage("Stun!");
-                    // Sends "Freeze" to the main camera with 10 as its argument; SendMessage
-                    // raises an error if no component on the camera handles it.
-                    Camera.main.SendMessage("Freeze", 10);
+                    // A float, as CameraBase.Freeze takes, freezes the main camera for 10 frames.
+                    Camera.main.SendMessage("Freeze", 10f);
                     Instantiate(StunEffect, transform.position, Quaternion.identity);
             } 
         }
@@ -85,7 +84,7 @@ public class BossMonster : Character
                     GetComponent<AttackPattern>().enabled = false;
                     GetComponent<AIController>().enabled = false;
                     MessageEffect.instance.DisplayMessage("Stun!");
-                    Camera.main.SendMessage("Freeze", 10);
+                    Camera.main.SendMessage("Freeze", 10f);
                     Instantiate(StunEffect, transform.position, Quaternion.identity);
             }
         }
@@ -114,6 +113,11 @@ public class BossMonster : Character
             GetComponent<AttackPattern>().enabled = false;
             GetComponent<AIController>().enabled = false;
             UpdateAnimationVariables();
+        }
+        // The main boss's bar follows the shared Health that boss damage lowers, not HP.
+        if (isBoss && PrimaryMonster)
+        {
+            BossHealthManager.SetBoss(Health / MaxHealth, DisplayName);
         }
     }
 

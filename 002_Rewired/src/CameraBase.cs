@@ -141,6 +141,11 @@ public class CameraBase : MonoBehaviour {
 		AngleShakeMagnitude = magnitude;
 	}
 
+	public void rumble(float amount)
+	{
+		PositionShake(amount);
+	}
+
 	public void ResetEffects()
 	{
 		PositionShakeMagnitude = 0;

@@ -617,6 +617,12 @@ public class Character : ObjectBase {
         WalkMovement = movement;
     }
 
+    // The movement as a fraction of MOVE_MAX_SPEED, e.g. a Spawner's forward times its SpeedPercentage.
+    public void SetMovementPercentage(Vector3 percentage)
+    {
+        SetMovement(percentage * MOVE_MAX_SPEED);
+    }
+
     public void LookTowardsMovement()
     {
 
@@ -760,6 +766,15 @@ public class Character : ObjectBase {
     public void FindPath(Vector3 destination)
     {
         GetComponent<NavMeshAgent>().SetDestination(destination);
+    }
+
+    // A character without an agent has no path to drop.
+    public void CancelPath()
+    {
+        if (agent != null)
+        {
+            agent.ResetPath();
+        }
     }
 
     /// <summary>

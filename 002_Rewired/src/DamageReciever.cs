@@ -24,4 +24,9 @@ public class DamageReciever : MonoBehaviour {
 		Owner.SendMessage ("TakeDamage", source);
 
 	}
+
+	public void ApplyKnockback(Vector3 direction)
+	{
+		Owner.SendMessage ("ApplyKnockback", direction);
+	}
 }

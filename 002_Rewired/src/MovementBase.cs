@@ -73,8 +73,8 @@ public class MovementBase : MonoBehaviour
     public virtual void OnEnable()
     {
         // Each scheme switches the main camera into its own cameraMode whenever it is enabled, so
-        // toggling schemes also changes the camera.
-        Camera.main.gameObject.SendMessage("SetMode", cameraMode);
+        // toggling schemes also changes the camera; a camera without modes ignores it.
+        Camera.main.gameObject.SendMessage("SetMode", cameraMode, SendMessageOptions.DontRequireReceiver);
         currentMovement = new Vector3();
     }
 
