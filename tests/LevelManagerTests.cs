@@ -254,14 +254,20 @@ public class LevelManagerTests : GameTest
     }
 
     [Fact]
-    public void GameOverInACheckpointLevelCountsTheDeathAndGoesBackToTheCheckpointRoom_HardResetStartsAfresh()
+    public void GameOverInACheckpointLevelCountsTheDeathAndGoesBackToTheCheckpoint_HardResetStartsAfresh()
     {
-        System.Action room = () => Level(2, 1, lm => { lm.LevelCheckpoints = true; lm.Monster.StartTimer = 100; }, R("RoomA", 0, 0), R("RoomB", 1, 0));
+        System.Action room = () =>
+        {
+            Level(2, 1, lm => { lm.LevelCheckpoints = true; lm.Monster.StartTimer = 100; }, R("RoomA", 0, 0), R("RoomB", 1, 0));
+            Make<GameManager>("GameManager");
+            MakePlayer();
+        };
         Host.RegisterScene("RoomA", room);
         Host.RegisterScene("RoomB", room);
         Host.LoadScene("RoomA");
         LevelManager kept = LevelManager.instance;
         GameManager.CheckpointActive = true;
+        GameManager.CheckpointLocation = new Vector3(3, 1, 2);
         GameManager.Save(false);                                                 // a checkpoint in RoomA
         LevelManager.CurrentMapLocation = new Vector2(1, 0);
         Host.LoadScene("RoomB");
@@ -271,6 +277,8 @@ public class LevelManagerTests : GameTest
         Assert.Equal(Vector2.zero, LevelManager.CurrentMapLocation);
         Assert.Equal(1, LevelManager.Deaths);
         Assert.Same(kept, LevelManager.instance);
+        Assert.Equal(3, Player.instance.position.x);
+        Assert.Equal(2, Player.instance.position.z);
 
         GameManager.HardResetLevel();
         Host.Run(5);

@@ -75,8 +75,7 @@ public class UITests : GameTest
 
 		Input.SetAxis("Move Horizontal", 1);
 		Host.Run(30);
-		p.SpeedMult.Amount = 2;
-		p.SpeedMult.Duration = 0.5f;
+		p.ApplyItem(new ItemBase { Name = "Boots", Properties = new[] { new ItemProperty(ItemPropertyType.SPEED, 2, 0.5f) } });
 		float x = p.transform.position.x;
 		Host.Run(30);
 		float boosted = p.transform.position.x - x;
@@ -244,13 +243,20 @@ public class UITests : GameTest
 		mine.StartingInventory = new ItemInstance[0];
 		mine.Money = 25;
 		Inventory stock = new GameObject("Stock").AddComponent<Inventory>();
-		stock.StartingInventory = new[] { new ItemInstance(new ItemBase { Name = "Bomb", Price = 10, CanStack = true }, 5) };
+		stock.StartingInventory = new[] { new ItemInstance(new ItemBase { Name = "Bomb", Price = 5, CanStack = true }, 5),
+			new ItemInstance(new ItemBase { Name = "Potion", Price = 10, CanStack = true }, 5) };
 		Host.Step();
 
-		GameObject g = new GameObject("Shop");
+		GameObject g = new GameObject("Shop", typeof(Canvas));
 		g.SetActive(false);
 		ShopScreen shop = g.AddComponent<ShopScreen>();
-		shop.BuyPanel = new GameObject("Buy").transform;
+		shop.BuyPanel = new GameObject("Buy", typeof(MenuNavigation)).transform;
+		shop.BuyPanel.SetParent(g.transform);
+		ItemButton slot = new GameObject("Slot", typeof(Button), typeof(Text)).AddComponent<ItemButton>();
+		slot.transform.SetParent(shop.BuyPanel);
+		slot.Count = UI<Text>("SlotCount");
+		slot.SetInventory(stock);
+		slot.SetIndex(1);
 		shop.SellPanel = new GameObject("Sell").transform;
 		shop.MoneyText = UI<Text>("Money");
 		shop.CountText = UI<Text>("Count");
@@ -265,7 +271,7 @@ public class UITests : GameTest
 		g.SetActive(true);
 		shop.SetCharacter(stock);
 		Host.Step();
-		shop.SetCurrent(0);
+		slot.Select();
 
 		Input.SetAxis("Vertical", 1);
 		Host.Run(40);
@@ -275,8 +281,9 @@ public class UITests : GameTest
 		Assert.Equal("Current Status \nHP: 3/3", stats.text);
 		Press("Select");
 		Assert.Equal(5, mine.Money);
+		Assert.Equal("Potion", ((ItemInstance)mine.ItemList[0]).Item.Name);
 		Assert.Equal(2, ((ItemInstance)mine.ItemList[0]).Count);
-		Assert.Equal(3, ((ItemInstance)stock.ItemList[0]).Count);
+		Assert.Equal(3, ((ItemInstance)stock.ItemList[1]).Count);
 	}
 
 	// A panel of rows x cols buttons under the manager; clicking button i reports i.
@@ -560,9 +567,14 @@ public class UITests : GameTest
 		Assert.Equal(new Vector3(0, 5, -5), Camera.main.transform.position);
 		Assert.Equal(new Vector3(4, 0, 0), actor.position);
 		Assert.True(cut.DialogueHolder.gameObject.activeSelf); // the shot waits for its lines
+		TextWriter console = System.Console.Out;
+		StringWriter log = new StringWriter();
+		System.Console.SetOut(log);
 		Press("Select", 20);
 		Assert.Equal("Begone", box.DialogueBox.text);
 		Press("Select", 20);
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.False(cut.DialogueHolder.gameObject.activeSelf);
 		Host.Run(20);
 		Assert.Equal("Next", Scene);
@@ -613,8 +625,9 @@ public class UITests : GameTest
 		Host.Run(10);
 		Assert.Equal("Hello", box.DialogueBox.text);
 		Press("Select");
-		Assert.Equal("Fight", box.CurrentText);
+		Assert.Equal("--Fight\nFlee\n", box.DialogueBox.text);
 		Press("DialogueDown");
+		Assert.Equal("Fight\n--Flee\n", box.DialogueBox.text);
 		Press("Select");
 		Assert.Equal("Run then", box.CurrentText);
 		Host.Run(10);

@@ -728,7 +728,9 @@ public class Character : ObjectBase {
                 HP.increase(prop.Value);
                 break;
             case ItemPropertyType.SPEED:
-
+                // Movement is multiplied by Value for Duration seconds; DefaultValue stays for Reset.
+                SpeedMult.Amount = prop.Value;
+                SpeedMult.Duration = prop.Duration;
                 break;
         }
     }

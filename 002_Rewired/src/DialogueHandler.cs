@@ -73,8 +73,8 @@ public class DialogueHandler : MonoBehaviour {
                 case DialogueMode.CHOICE:
                     NameBox.text = CurrentNode.Name;
                     for(int i = 0; i < CurrentNode.Text.Count; i++) {
-                        // Marks the highlighted choice with a leading "--".
-                        if(i == Index)
+                        // Marks the choice the NPC's Index points at with a leading "--".
+                        if(i == ChoiceIndex)
                             TempText += "--";
                         TempText += CurrentNode.Text[i] + "\n";
                     }
@@ -100,13 +100,10 @@ public class DialogueHandler : MonoBehaviour {
                 DoneTyping = true;
             }
 
-            // First press completes the line at once; a press after it is fully shown advances.
+            // A press completes a typing line at once; Cutscene.CheckNext moves on to the next line.
             if(Input.GetButtonDown(DialogueSelect)) {
                 if(DialogueProgress < CurrentText.Length) {
                     DialogueProgress = CurrentText.Length;
-                }
-                else {
-                    NextText();
                 }
             }
             TempText = CurrentText.Substring(0, (int)DialogueProgress);
@@ -153,6 +150,15 @@ public class DialogueHandler : MonoBehaviour {
         CurrentNode = CurrentDialogue.GetDialogue(nextNode);
         Index = 0;
         DialogueProgress = 0;
+    }
+
+    /// <summary>
+    /// Shows an NPC's choice node: every choice, the first one marked.
+    /// </summary>
+    public void SetChoice(DialogueNode node) {
+        CurrentNode = node;
+        CurrentType = DialogueMode.CHOICE;
+        ChoiceIndex = 0;
     }
 
     /// <summary>

@@ -155,9 +155,14 @@ public class GameManager : MonoBehaviour {
 	static void BackToSave () {
 		LevelManager.CurrentFloor = CheckpointData.Floor;
 		LevelManager.CurrentMapLocation = new Vector2(CheckpointData.MapX, CheckpointData.MapY);
+		StartAtCheckpoint();
+		GoToLevel(CheckpointData.Level);
+	}
+
+	// With a checkpoint taken, the next scene's player starts at it.
+	public static void StartAtCheckpoint () {
 		ToCheckpoint = CheckpointActive;
 		LeftPlayer = Player.instance;
-		GoToLevel(CheckpointData.Level);
 	}
 
 	/// <summary>

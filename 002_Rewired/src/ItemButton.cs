@@ -52,8 +52,9 @@ public class ItemButton : MonoBehaviour {
     }
 
     public void Select() {
-        // Reports this slot's index to its parent through SetCurrent.
-        transform.parent.SendMessage("SetCurrent", index);
+        // Reports this slot's index through SetCurrent to its parent and the screens above it, such
+        // as the ShopScreen above its Buy and Sell panels.
+        transform.parent.SendMessageUpwards("SetCurrent", index);
     }
 
     public void SetInventory(Inventory i) {

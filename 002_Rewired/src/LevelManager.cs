@@ -79,13 +79,15 @@ public class LevelManager : MonoBehaviour {
 
 	/// <summary>
 	/// After a death in a level with checkpoints: counts the death and goes back to the
-	/// checkpoint's room (GameOverReset then loads GetCurrentRoom).
+	/// checkpoint's room (GameOverReset then loads GetCurrentRoom), where the player starts at the
+	/// checkpoint.
 	/// </summary>
 	public void SoftReset () {
 		Deaths++;
 		if (GameManager.CheckpointActive) {
 			CurrentFloor = GameManager.CheckpointData.Floor;
 			CurrentMapLocation = new Vector2(GameManager.CheckpointData.MapX, GameManager.CheckpointData.MapY);
+			GameManager.StartAtCheckpoint();
 		}
 	}
 

@@ -170,6 +170,9 @@ public class NPC : InteractiveObject {
 		// Each node starts from its first line.
 		Index = 0;
 		DialogueHandler.Instance.SetText (CurrentNode.Text [Index]);
+		// A choice node lists all its choices.
+		if (CurrentNode.Type == DialogueType.CHOICE)
+			DialogueHandler.Instance.SetChoice (CurrentNode);
 	}
 
 	private void EndDialogue()

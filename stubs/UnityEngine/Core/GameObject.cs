@@ -106,5 +106,12 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             World.Send("BroadcastMessage", methodName, parameter, options, World.Tree(this));
         public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
+        // this object and each of its parents up to the root
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            var line = new List<GameObject>();
+            for (Transform t = transform; t != null; t = t.parent) line.Add(t.gameObject);
+            World.Send("SendMessageUpwards", methodName, value, options, line);
+        }
     }
 }
