@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The HUD's boss bar. Character.ActionUpdate feeds it every frame for a boss.
+/// The HUD's boss bar. Character.ActionUpdate feeds it every frame for a boss; the main
+/// BossMonster then feeds it its shared Health.
 /// </summary>
 public class BossHealthManager : MonoBehaviour {
 
