@@ -118,14 +118,7 @@ public class ComboSystem : WeaponBase
 			{
 				InAttack = true;
 			}
-			// The combo window counts from this start, and each shot pattern fires its VolleyAmt
-			// volleys, one every VolleyRate.
-			CurrentAttack.ComboTimer = 0.0f;
-			foreach (var sp in CurrentAttack.ShotPatterns)
-			{
-				sp.VolleyCounter = sp.VolleyAmt;
-				sp.VolleyTimer = sp.VolleyRate;
-			}
+			ArmVolleys();
 		}
 	}
 
@@ -143,12 +136,19 @@ public class ComboSystem : WeaponBase
 			{
 				InAttack = true;
 			}
-			CurrentAttack.ComboTimer = 0.0f;
-			foreach (var sp in CurrentAttack.ShotPatterns)
-			{
-				sp.VolleyCounter = sp.VolleyAmt;
-				sp.VolleyTimer = sp.VolleyRate;
-			}
+			ArmVolleys();
+		}
+	}
+
+	// The combo window counts from this start, and each shot pattern fires its VolleyAmt volleys,
+	// one every VolleyRate.
+	private void ArmVolleys()
+	{
+		CurrentAttack.ComboTimer = 0.0f;
+		foreach (var sp in CurrentAttack.ShotPatterns)
+		{
+			sp.VolleyCounter = sp.VolleyAmt;
+			sp.VolleyTimer = sp.VolleyRate;
 		}
 	}
 }
