@@ -10,10 +10,12 @@ public class AttackPattern : WeaponBase
 	public override void Update()
 	{
 		base.Update();
+		if (GameManager.Paused())
+			return;
 		// WeaponBase counts down the current attack's timer; the cooldowns of the others run out too.
 		foreach (AttackInfo a in Attacks)
 		{
-			if (a != CurrentAttack && a.AttackTimer > 0 && !GameManager.Paused())
+			if (a != CurrentAttack && a.AttackTimer > 0)
 				a.AttackTimer -= Time.deltaTime;
 		}
 	}
