@@ -131,6 +131,27 @@ public class DialogueHandler : MonoBehaviour {
             return true;
         }
     }
+    private void NextText() {
+        Index++;
+        DialogueProgress = 0;
+        // Past the last line of a node, dialogue follows the node's first link.
+        if(Index >= CurrentNode.Text.Count) {
+            GotoNode(CurrentNode.Next[0]);
+        }
+    }
+    
+    private void GotoNode(int nextNode) {
+        // A link of -1 ends the dialogue instead of loading a node.
+        if(nextNode == -1) {
+            Debug.Log("Exit Code");
+            GameManager.InDialogue = false;
+            return;
+        }
+        CurrentNode = CurrentDialogue.GetDialogue(nextNode);
+        Index = 0;
+        DialogueProgress = 0;
+    }
+
     /// <summary>
     /// Shows an NPC's choice node: every choice, the first one marked.
     /// </summary>
