@@ -131,13 +131,19 @@ public class LevelManagerTests : GameTest
         Assert.Equal("Beast", GameUIController.instance.DialogueName.text);
         Host.Run(60);
         Assert.Equal(new Vector2(1, 0), lm.Monster.Location);                   // one step towards the player
-        bool warned = false;
+        bool was = false;
+        int blinks = 0, sounds = 0;
         for (int i = 0; i < 60 && lm.Monster.Location != Vector2.zero; i++)
         {
+            AudioClip sound = SpawnManager.instance.WarningSound = new AudioClip();
             Host.Step();
-            warned |= SpawnManager.instance.EastSpawner.gameObject.activeSelf;
+            bool shown = SpawnManager.instance.EastSpawner.gameObject.activeSelf;
+            if (shown && !was) blinks++;
+            if (GameUIController.instance.GetComponent<AudioSource>().lastOneShot == sound) sounds++;
+            was = shown;
         }
-        Assert.True(warned);
+        Assert.True(blinks > 0);
+        Assert.Equal(blinks, sounds);                                          // one warning sound a blink
         Assert.Equal(Vector2.zero, lm.Monster.Location);
         Host.Step();
         Transform entered = Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Beast"));

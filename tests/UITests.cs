@@ -602,6 +602,34 @@ public class UITests : GameTest
 		Assert.Equal(new Vector3(5, 0, 0), actor.transform.position);
 	}
 
+	// A zero-length eased shot that waits on a line holds its end pose; skipping onto a next-scene
+	// event leaves the victory screen up as a menu.
+	[Fact]
+	public void J45_ZeroLengthEasedShotHoldsItsEndPose_SkipToTheEndKeepsTheVictoryMenu()
+	{
+		PlayerTests.Room();
+		Box();
+		Cutscene cut = new GameObject("Cutscene").AddComponent<Cutscene>();
+		cut.DialogueHolder = new GameObject("Holder").transform;
+		cut.VictoryScreen = new GameObject("Victory").transform;
+		cut.VictoryScreen.gameObject.SetActive(false);
+		CutsceneShot shot = new CutsceneShot { cameraCommand = new CameraCommand { CosMovementCurve = true, EndPosition = new Vector3(0, 5, -5), EndDirection = Quaternion.identity } };
+		shot.Dialogue.Add(new CutsceneDialogue { Name = "Boss", Text = "Wait" });
+		CutsceneShot last = new CutsceneShot { time = 1, cameraCommand = new CameraCommand { MoveType = CameraCommandType.STATIC, LookType = CameraCommandType.STATIC } };
+		last.CutsceneCommands.Add(new CutsceneEvent { command = CutsceneEventType.NEXT_SCENE, AnimationName = "Next", Delay = 0.5f });
+		cut.Shots.Add(shot);
+		cut.Shots.Add(last);
+		Host.Step();
+		cut.gameObject.SetActive(true);
+		Host.Run(5);
+		Assert.Equal(new Vector3(0, 5, -5), Camera.main.transform.position);
+		cut.SkipCutscene();
+		Host.Run(2);
+		Assert.True(cut.VictoryScreen.gameObject.activeSelf);
+		Assert.True(GameManager.InMenu);
+		Assert.False(GameManager.InCutscene);
+	}
+
 	[Fact]
 	public void J46_NpcReadsItsTreeFromXmlAndFollowsTheChoiceTaken()
 	{

@@ -114,9 +114,10 @@ public class Cutscene : MonoBehaviour {
         // Slerp clamp it, so the camera holds its end pose.
         float progress;
         if (currentShot.cameraCommand.CosMovementCurve) {
-            // Ease in and out. With t as the elapsed fraction, progress = (1 - cos(pi*t)) / 2. So
-            // t = 0.25 gives about 0.15 and t = 0.5 gives 0.5.
-            progress = 0.5f * (-Mathf.Cos((1.0f - timer / Shots[index].time) * Mathf.PI) + 1.0f); ;
+            // Ease in and out. With t as the elapsed fraction, clamped to 1 so an overrun or a
+            // zero-length shot holds the end pose, progress = (1 - cos(pi*t)) / 2. So t = 0.25
+            // gives about 0.15 and t = 0.5 gives 0.5.
+            progress = 0.5f * (-Mathf.Cos(Mathf.Clamp01(1.0f - timer / Shots[index].time) * Mathf.PI) + 1.0f); ;
         }
         else{
             progress = 1 - (timer / Shots[index].time);
@@ -324,7 +325,8 @@ public class Cutscene : MonoBehaviour {
     }
     public void OnDestroy(){
         GameManager.InCutscene = false;
-        GameManager.InMenu = false;
+        // A skip that reaches a next-scene event leaves the victory screen up, and the menu with it.
+        GameManager.InMenu = VictoryScreen != null && VictoryScreen.gameObject.activeSelf;
     }
     /// <summary>
     /// Applies the end state of the current and all later shots at once: positions, orientations

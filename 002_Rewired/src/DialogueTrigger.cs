@@ -52,6 +52,7 @@ public class DialogueTrigger : MonoBehaviour
 				{
 					LevelManager.instance.WaitForTrigger = false;
 				}
+				if(NextDialogue != null) Instantiate(NextDialogue);
 				Destroy(gameObject);
 		}
 	}

@@ -50,10 +50,10 @@ public class ElevatorOperation : InteractiveObject
 			break;
 		case ElevatorState.CLOSING:
 			DoorTimer-=Time.deltaTime;
-			// The factor DoorTimer * 2 falls from 1 to 0, bringing the doors from 3 units out back
+			// The factor DoorTimer * 2 falls from 1 to 0, bringing the doors from 6 units out back
 			// to their start.
-			LeftDoor.transform.position = Vector3.Lerp(LeftDoorStart,LeftDoorStart+LeftDoor.right*3,DoorTimer*2);
-			RightDoor.transform.position = Vector3.Lerp(RightDoorStart,RightDoorStart-RightDoor.right*3,DoorTimer*2);
+			LeftDoor.transform.position = Vector3.Lerp(LeftDoorStart,LeftDoorStart+LeftDoor.right*6,DoorTimer*2);
+			RightDoor.transform.position = Vector3.Lerp(RightDoorStart,RightDoorStart-RightDoor.right*6,DoorTimer*2);
 			if(DoorTimer <= 0) {
 				// The player is moved to Target only when the doors finish closing.
 				Player.instance.transform.position = Target.position;

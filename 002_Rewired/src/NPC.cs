@@ -38,9 +38,11 @@ public class NPC : InteractiveObject {
 			settings.DtdProcessing = DtdProcessing.Prohibit;
 			settings.XmlResolver = null;
 			XmlReader reader = XmlReader.Create (stream, settings);
-			dialogue = serializer.Deserialize (reader) as DialogueTree;
-
-			stream.Close ();
+			try {
+				dialogue = serializer.Deserialize (reader) as DialogueTree;
+			} finally {
+				stream.Close ();
+			}
 		}
 	}
 

@@ -21,6 +21,8 @@ public class SpawnManager : MonoBehaviour {
 	public float WarningTimer;
 	public AudioClip WarningSound;
 	public int WarningInvisibleTimer;
+	// Set once the warning sound has played for the marker now showing; cleared while it is hidden.
+	bool played;
 	// Use this for initialization
 	void Start () {
 		instance = this;
@@ -95,7 +97,6 @@ public class SpawnManager : MonoBehaviour {
 		if (WarningTimer > 10f) {
 			WarningTimer -= 10f;
 		}
-		bool played = false;
 		WarningInvisibleTimer = 2;
 		switch (direction) {
 		case CARDINALDIRECTIONS.NORTH:

@@ -12,9 +12,8 @@ public class Temporary : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (IgnoreTimescale) {
-			// Subtracts the fixed step each frame, so the lifetime ignores timeScale and counts
-			// frames.
-			time -= Time.fixedDeltaTime;
+			// Subtracts the real time of the frame, so the lifetime ignores timeScale.
+			time -= Time.unscaledDeltaTime;
 		} else {
 			time -= Time.deltaTime;
 		}
