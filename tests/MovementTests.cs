@@ -440,4 +440,36 @@ public class MovementTests : GameTest
         Assert.False(p.gameObject.activeSelf);
         Assert.False(c == null);
     }
+
+    [Fact]
+    public void J1_AnEnvelopeRunsItsFullTimeAndADashGivesBackTheOwnLayer()
+    {
+        Player p = PlayerTests.Room();
+        p.gameObject.layer = 5;
+        Host.Step();
+        p.AddEnvelope(new MovementEnvelope(Vector3.right, new MovementEnvelope(6, 0.5f, 1000)));
+        Host.Run(60);
+        Assert.InRange(p.transform.position.x, 2.9f, 3.3f);
+
+        // An aim taken mid-dash keeps layer 0 for the dash, and its end restores layer 5.
+        p.StartDash(Vector3.forward);
+        Host.Step();
+        p.FindCameraAimPoint();
+        Assert.Equal(0, p.gameObject.layer);
+        Host.Run(60);
+        Assert.False(p.InAction);
+        Assert.Equal(5, p.gameObject.layer);
+    }
+
+    [Fact]
+    public void J5_SwitchingTargetToTheRightPicksTheEnemyOnTheRight()
+    {
+        Player p = PlayerTests.Room();
+        LockOnTarget lockOn = p.gameObject.AddComponent<LockOnTarget>();
+        BoxCollider right = PlayerTests.Box("Right", "Enemy", new Vector3(4, 1, 8), 1, false);
+        PlayerTests.Box("Left", "Enemy", new Vector3(-4, 1, 8), 1, false).gameObject.layer = right.gameObject.layer = 9;
+        Host.Step();
+        Assert.True(lockOn.SwitchTarget(Vector2.right));
+        Assert.Same(right.transform, lockOn.currentTarget);
+    }
 }

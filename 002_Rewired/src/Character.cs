@@ -310,13 +310,11 @@ public class Character : ObjectBase {
 
         if(Envelopes.Count>0)
         {
-            // Iterates backwards so RemoveAt does not skip entries. UpdateEnvelope is called twice
-            // per frame, once alone and once in the test, so each envelope advances two steps per
-            // frame.
+            // Iterates backwards so RemoveAt does not skip entries. The test advances each envelope
+            // one step per frame.
             for(int i = Envelopes.Count-1;i>=0; i--)
             {
                 CurrentMovement += Envelopes[i].GetDirection()*Time.deltaTime;
-                Envelopes[i].UpdateEnvelope();
                 if (!Envelopes[i].UpdateEnvelope())
                 {
                     Envelopes.RemoveAt(i);
@@ -751,18 +749,21 @@ public class Character : ObjectBase {
         }
     }
     /// <summary>
-    /// Layer 2 is Unity's Ignore Raycast layer. oldLayer is overwritten here, so calling this
-    /// during a dash (layer 0) makes the later restore go back to 0.
+    /// Layer 2 is Unity's Ignore Raycast layer. During a dash (layer 0) oldLayer keeps the
+    /// character's own layer for the dash's restore, and stopIgnoreRaycast goes back to 0.
     /// </summary>
     public void ignoreRaycast()
     {
-        oldLayer = gameObject.layer;
+        if (DashTimer <= 0)
+        {
+            oldLayer = gameObject.layer;
+        }
         gameObject.layer = 2;
     }
 
     public void stopIgnoreRaycast()
     {
-        gameObject.layer = oldLayer;
+        gameObject.layer = DashTimer > 0 ? 0 : oldLayer;
     }
 
     public void FindPath(Vector3 destination)

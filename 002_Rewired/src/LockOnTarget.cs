@@ -193,7 +193,7 @@ public class LockOnTarget : MonoBehaviour
 
                 // x is the yaw difference and y the pitch difference in degrees, so they match the
                 // Direction axes in DetermineQuadrant.
-                angleDifference = new Vector2(Mathf.DeltaAngle(targetRotation.eulerAngles.y, RotationToFor.eulerAngles.y), Mathf.DeltaAngle(targetRotation.eulerAngles.x, RotationToFor.eulerAngles.x));
+                angleDifference = new Vector2(Mathf.DeltaAngle(RotationToFor.eulerAngles.y, targetRotation.eulerAngles.y), Mathf.DeltaAngle(targetRotation.eulerAngles.x, RotationToFor.eulerAngles.x));
 
                 Debug.Log("testing: " + c.name+ "quadrant: " + DetermineQuadrant(angleDifference) + "test target angle " + angleDifference);
 
