@@ -462,4 +462,35 @@ public class CameraTests : GameTest
         finally { Console.SetOut(stdout); }
         Assert.Equal("Z", log.ToString().Trim());
     }
+
+    [Fact]
+    public void J20_AnAngleShakeInFollowModeDiesDownToTheSameView()
+    {
+        MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FOLLOW);
+        Host.Run(30);
+        Quaternion still = cam.transform.rotation;
+        cam.AngleShake(10);
+        Host.Run(90);
+        Assert.True(Quaternion.Angle(still, cam.transform.rotation) < 0.5f, "turned to " + cam.transform.eulerAngles);
+    }
+
+    [Fact]
+    public void J21_RunNGunShoulderOffsetStaysOnTheCamerasRightFacingAlongZ()
+    {
+        RunNGunCamera cam = RoomWith<RunNGunCamera>(out Player p, CameraMode.SHOULDER);
+        cam.offset = new Vector3(1, 0, 0);
+        Host.Step();
+        Assert.Equal(1f, Vector3.Dot(cam.transform.position - p.transform.position, cam.transform.right), 3);
+    }
+
+    [Fact]
+    public void J21_RunNGunFollowComesBackToTheSameViewAfterAnAngleShake()
+    {
+        RunNGunCamera cam = RoomWith<RunNGunCamera>(out Player p, CameraMode.FOLLOW);
+        Host.Run(30);
+        Quaternion still = cam.transform.rotation;
+        cam.AngleShake(10);
+        Host.Run(600);
+        Assert.True(Quaternion.Angle(still, cam.transform.rotation) < 0.5f, "turned to " + cam.transform.eulerAngles);
+    }
 }

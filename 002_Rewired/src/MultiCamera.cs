@@ -28,6 +28,8 @@ public class MultiCamera : CameraBase
 	//Unmodified Location of the camera. This is the non position shaken/kickbacked location of the camera
 	//Used to prevent permanent alteration of camera matrix. Position shake is cumulative otherwise.
 	private Vector3 UnmodifiedPosition;
+	// The same for the rotation, without the angle shake.
+	private Quaternion UnmodifiedRotation;
 	
 	
 
@@ -56,6 +58,7 @@ public class MultiCamera : CameraBase
 	{
 		base.Start();
 		UnmodifiedPosition = transform.position;
+		UnmodifiedRotation = transform.rotation;
 		CameraCenter = transform.position;
 		// Input for the zoom button is read from the first Rewired player.
 		player = ReInput.players.GetPlayer(0);
@@ -68,6 +71,7 @@ public class MultiCamera : CameraBase
 		{
 			// The shake from last frame is dropped before the mode moves the camera.
 			transform.position = UnmodifiedPosition;
+			transform.rotation = UnmodifiedRotation;
 
 			switch(mode)
 			{
@@ -89,9 +93,10 @@ public class MultiCamera : CameraBase
 				break;
 			}
 
-			// Saved before the effects are added, so only the clean position carries to the next
-			// frame.
+			// Saved before the effects are added, so only the clean position and rotation carry to
+			// the next frame.
 			UnmodifiedPosition = transform.position;
+			UnmodifiedRotation = transform.rotation;
 		}
 
 		if(!GameManager.InMenu && !GameManager.InDialogue)

@@ -27,9 +27,12 @@ public class RunNGunCamera : CameraBase
 	public float 		pitchMin			= -80;
 	public float 		pitchMax			= 80;
 	public bool			SnapInFrontOfObjects = true;
+	// The rotation the mode left, without the angle shake, so the shake does not carry over.
+	private Quaternion	UnmodifiedRotation;
 
 	void Start ()
 	{
+		UnmodifiedRotation = transform.rotation;
 	}
 	/// <summary>
 	/// LateUpdate runs after every Update, so the target has already moved this frame when the
@@ -39,6 +42,7 @@ public class RunNGunCamera : CameraBase
 	{
 		if( !GameManager.InCutscene)
 		{
+			transform.rotation = UnmodifiedRotation;
 			switch( mode)
 			{
 			case CameraMode.FOLLOW:
@@ -56,6 +60,7 @@ public class RunNGunCamera : CameraBase
 				forwardNormal = transform.forward;
 				break;
 			}
+			UnmodifiedRotation = transform.rotation;
 		}
 
         //Handle Camera Shakes
@@ -113,9 +118,8 @@ public class RunNGunCamera : CameraBase
 
 
         CalculateZoom(character);
-		// The sideways offset is scaled by the camera's world-x distance from the target, so it
-		// grows as the camera swings out to the side.
-		transform.position += ( (offset.x) * transform.right * -(transform.position.x - Target.position.x)
+		// The sideways offset is a fixed distance along the camera's right, whichever way it faces.
+		transform.position += ( (offset.x) * transform.right
 								+ (offset.y) * transform.up
 								+ (transform.forward * movementZoom));
 
