@@ -10,7 +10,7 @@ public class Perspective2DSortMode : MonoBehaviour
 {
 	public void Awake()
 	{
-        // Affects Camera.main, which need not be this GameObject's camera.
-        Camera.main.transparencySortMode = TransparencySortMode.Orthographic;
+        // Affects this GameObject's own camera, which need not be Camera.main.
+        GetComponent<Camera>().transparencySortMode = TransparencySortMode.Orthographic;
 	}
 }

@@ -101,7 +101,7 @@ public class ControlSwitcher : MonoBehaviour {
 			if( Input.GetAxis( Vertical) > 0.0f)
 			{
 				// Up must be held for over 0.2 seconds in the trigger before the ladder grabs; the
-				// timer is never reset here, so it adds up across visits.
+				// timer adds up until the trigger is left.
 				LadderTimer += Time.deltaTime;
 				if ( LadderTimer > 0.2f)
 				{
@@ -134,6 +134,7 @@ public class ControlSwitcher : MonoBehaviour {
 			if ( OnLadder)
 				transform.position = new Vector3( transform.position.x, transform.position.y, transform.position.z) - Other.transform.forward;
 			OnLadder = false;
+			LadderTimer = 0.0f;
 			gameObject.GetComponent<Character>().climbing = false;
 		}
 		if ( Other.tag == "Climbable")
@@ -141,6 +142,7 @@ public class ControlSwitcher : MonoBehaviour {
 			if ( Climbing)
 				transform.position = new Vector3( transform.position.x, transform.position.y, transform.position.z) - Other.transform.forward;
 			Climbing = false;
+			LadderTimer = 0.0f;
 			gameObject.GetComponent<Character>().climbing = false;
 		}
 	}

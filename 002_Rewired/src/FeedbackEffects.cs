@@ -76,7 +76,8 @@ public class FeedbackEffects : MonoBehaviour {
 			FreezeTime -= Time.deltaTime;
 		}
 
-		if (FlashTime > 0) {
+		// A visual without a renderer has nothing to flash.
+		if (FlashTime > 0 && mainRenderer != null) {
 			FlashTime -= Time.deltaTime;
 
 			// Alternates every 1/FlashingRate seconds. With a rate of 10, each phase lasts 0.1 s,

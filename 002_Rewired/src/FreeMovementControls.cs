@@ -24,9 +24,8 @@ public class FreeMovementControls : MovementBase {
             
             Vector2 pushDir = new Vector2( checkLateral(), checkForward()).normalized;
 
-            // The forward axis mixes forwardNormal.x with the camera's own forward.z before
-            // flattening.
-            direct_movement += pushDir.y * (new Vector3( camScript.forwardNormal.x, 0, cam.transform.forward.z).normalized) * controller.MOVE_MAX_SPEED;
+            // The forward axis is the camera's forwardNormal, flattened.
+            direct_movement += pushDir.y * (new Vector3( camScript.forwardNormal.x, 0, camScript.forwardNormal.z).normalized) * controller.MOVE_MAX_SPEED;
             direct_movement += pushDir.x * (new Vector3(cam.transform.right.x,0, cam.transform.right.z).normalized) * controller.MOVE_MAX_SPEED;
 
             //Control Momentum Portion

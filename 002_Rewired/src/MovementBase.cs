@@ -147,9 +147,8 @@ public class MovementBase : MonoBehaviour
                     Vector3 movementToAdd = controller.wallNormal.normalized * controller.wallJumpForwardForce;
                     controller.SetMovement(movementToAdd);
                     controller.LookTowardsMovement();
-                    // Unlike the ground jump, this uses Time.deltaTime, so the wall jump strength
-                    // varies with frame rate.
-                    controller.SetVerticalSpeed(-controller.JumpForce * Time.deltaTime);
+                    // Like the ground jump, the 1/60 scale assumes a 60 fps frame.
+                    controller.SetVerticalSpeed(-controller.JumpForce * 1 / 60);
                     controller.JumpForceTimer = controller.JUMP_FORCE_TIME;
                     
                 } 

@@ -59,14 +59,14 @@ public class ObjectEffects : MonoBehaviour {
 			VisualObject.transform.localPosition = new Vector3(0,0,0); 
 		}
 
-		// Rounds each axis of the root position to a multiple of PixelSnap, e.g. 1.26 with snap
-		// 0.25 gives 1.25.
+		// Rounds each axis of the shaken visual's position to a multiple of PixelSnap, e.g. 1.26
+		// with snap 0.25 gives 1.25.
 		if(GConsts.PixelSnap > 0)
 		{
 			VisualObject.transform.position = new Vector3(
-				Mathf.Round(transform.position.x / GConsts.PixelSnap)*GConsts.PixelSnap,
-				Mathf.Round(transform.position.y / GConsts.PixelSnap)*GConsts.PixelSnap,
-				Mathf.Round(transform.position.z / GConsts.PixelSnap)*GConsts.PixelSnap);
+				Mathf.Round(VisualObject.transform.position.x / GConsts.PixelSnap)*GConsts.PixelSnap,
+				Mathf.Round(VisualObject.transform.position.y / GConsts.PixelSnap)*GConsts.PixelSnap,
+				Mathf.Round(VisualObject.transform.position.z / GConsts.PixelSnap)*GConsts.PixelSnap);
 		}
 
 	}

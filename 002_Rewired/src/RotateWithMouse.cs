@@ -41,5 +41,6 @@ public class RotateWithMouse : MonoBehaviour {
 		// Choosing a button hands control from the mouse to the button target.
 		MouseDriven=false;
 		CurrentButtonPosition=t.position;
+		Target=t;
 	}
 }
