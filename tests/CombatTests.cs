@@ -426,4 +426,38 @@ public class CombatTests : GameTest
         Assert.False(bars.BonusBars.gameObject.activeSelf);
         Assert.True(bars.MainBar.gameObject.activeSelf);
     }
+
+    // Its first homing phase runs the turn rate down; the next homing phase steers at the player again.
+    [Fact]
+    public void Bee_SteersAgainInItsNextHomingPhase()
+    {
+        GameObject player = new GameObject("Player");
+        player.tag = "Player";
+        player.transform.position = new Vector3(0, 0, -500);
+        Player.instance = player.transform;
+        BeeGuidance bee = new GameObject("Bee").AddComponent<BeeGuidance>();
+        new GameObject("Model", typeof(Animator)).transform.SetParent(bee.transform);
+        bee.LOOP_TIME = 0.5f;
+        for (int homings = 0; homings < 2; )
+        {
+            bool looping = bee.loopTimer >= 0;
+            Host.Step();
+            if (looping && bee.loopTimer < 0)
+                homings++;
+        }
+        Quaternion start = bee.transform.rotation;
+        Host.Run(30);
+        Assert.True(Quaternion.Angle(start, bee.transform.rotation) > 10);
+    }
+
+    // A melee hitbox with no source still goes when its lifetime runs out.
+    [Fact]
+    public void MeleeHitboxWithoutSource_GoesWhenItsLifetimeRunsOut()
+    {
+        DamageHitbox hit = UI<DamageHitbox>("Punch");
+        hit.melee = true;
+        hit.Lifetime = 0.1f;
+        Host.Run(10);
+        Assert.True(hit == null);
+    }
 }

@@ -190,4 +190,26 @@ public class WeaponTests : GameTest
         attack.ComboTimer = 0.3f;
         Assert.Null(weapon.CheckCombo(attack));
     }
+
+    // A starter's attack holds its shot through its telegraph, and the same button starts it again
+    // once it has run out.
+    [Fact]
+    public void ComboStarter_TelegraphsThenStartsAgainOnTheNextPress()
+    {
+        GameObject fighter = new GameObject("Fighter");
+        ComboStarter starter = fighter.AddComponent<ComboStarter>();
+        starter.InputButton = "Attack";
+        starter.Attack = new AttackInfo { TelegraphTimer = 0.3f, VolleyRate = 0.1f, AttackRate = 0.2f, ShotPatterns = new[] { Pattern(fighter.transform, 1) } };
+        fighter.AddComponent<ComboSystem>().Starters = new List<ComboStarter> { starter };
+        for (int press = 1; press <= 2; press++)
+        {
+            Input.SetButton("Attack", true);
+            Host.Step();
+            Input.SetButton("Attack", false);
+            Host.Run(12);
+            Assert.Equal(press - 1, Bullets().Length);
+            Host.Run(48);
+            Assert.Equal(press, Bullets().Length);
+        }
+    }
 }

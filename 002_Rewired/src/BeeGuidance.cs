@@ -23,11 +23,14 @@ public class BeeGuidance : ObjectBase {
 
 	public Vector3 currentUp;
 
+	private float startRotationSpeed;
+
 	// Use this for initialization
 	public override void Start ()
 	{
 		target = GameObject.FindGameObjectWithTag("Player").transform;
 		loopTimer = 0;
+		startRotationSpeed = rotationSpeed;
 	}
 
 	// Update is called once per frame
@@ -40,6 +43,7 @@ public class BeeGuidance : ObjectBase {
 				// After LOOP_TIME seconds of looping, it homes for 1 to 4 seconds before loopTimer
 				// climbs back to zero and the next loop starts.
 				loopTimer = -1 - Random.value * 3;
+				rotationSpeed = startRotationSpeed;
 			}
 			else if(loopTimer>=0f)
 			{
@@ -62,7 +66,7 @@ public class BeeGuidance : ObjectBase {
 				movement = transform.forward * Mathf.Min(MAX_SPEED, movement.magnitude + ACC * Time.deltaTime);
 
 				// The turn rate shrinks by rotationDecay per second. With both at 180, it stops
-				// turning after one second of homing.
+				// turning after one second of a homing phase.
 				rotationSpeed = Mathf.Max(0, rotationSpeed - rotationDecay * Time.deltaTime);
 			}
 			loopTimer += Time.deltaTime;

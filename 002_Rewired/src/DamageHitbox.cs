@@ -38,7 +38,7 @@ public class DamageHitbox : Damager
 			Lifetime -= Time.deltaTime;
 			if (Lifetime < 0)
 			{
-				if (melee)
+				if (melee && Source != null)
 				{
 					// Melee hitboxes tell their owner to stop punching when they expire.
 					Source.SendMessage("stopPunch");
