@@ -31,7 +31,7 @@ public class Boomerang : Damager
 		{
 			homingTimer-=Time.deltaTime;
 			transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(target.position - transform.position, transform.up), rotationSpeed * Time.deltaTime);
-			rotationSpeed = Mathf.Max(rotationSpeed - rotationDecay * Time.deltaTime);
+			rotationSpeed = Mathf.Max(0, rotationSpeed - rotationDecay * Time.deltaTime);
 		}
 		else
 		{
@@ -52,7 +52,10 @@ public class Boomerang : Damager
 		}
 		transform.position += movement * Time.deltaTime;
 
-		rotationSpeed = rotationSpeed + rotationDecay * Time.deltaTime;
+		if(homingTimer <= 0)
+		{
+			rotationSpeed = rotationSpeed + rotationDecay * Time.deltaTime;
+		}
 
 		RaycastHit hit=new RaycastHit();
 		// Both casts use the previous frame's Trajectory over one frame of travel, before
@@ -78,6 +81,7 @@ public class Boomerang : Damager
 				}
 				// Mirrors the trajectory about the hit normal, the same result as Vector3.Reflect.
 				Trajectory = Trajectory + hit.normal * Vector3.Dot(-hit.normal, Trajectory) * 2;
+				movement = Trajectory;
 				hitTarget = true;
 			}
 		}

@@ -66,7 +66,7 @@ public class DamageBeam : Damager
 						{
 							hit.collider.gameObject.SendMessage("TakeDamage", this);
 						}
-						if (HitAnimation != null)
+						if (HitAnimation != null && Time.timeScale > 0)
 						{
 							Instantiate(HitAnimation, hit.point, transform.rotation);
 						}

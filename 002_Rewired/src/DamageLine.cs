@@ -56,8 +56,9 @@ public class DamageLine : Damager
 		}
 		else
 		{
-			// With no hit, Lifetime serves as the length, so Lifetime 5 draws 5 units.
-			line.SetPosition(1, transform.position + Trajectory.normalized * Lifetime);
+			// With no hit, Lifetime serves as the length, so Lifetime 5 draws 5 units; with no time
+			// limit (0 or below) the line runs the cast's 10 units.
+			line.SetPosition(1, transform.position + Trajectory.normalized * (Lifetime > 0 ? Lifetime : 10));
 		}
 	EndSweep:
 

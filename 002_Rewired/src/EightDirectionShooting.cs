@@ -55,7 +55,7 @@ public class EightDirectionShooting : MonoBehaviour {
 				// Sweeps a radius-2 sphere from SourcePoint toward each boss and sends
 				// "Destruction" to everything on DamageLayers along the way.
 				RaycastHit[] hit = Physics.SphereCastAll( SourcePoint.position, 2f,	
-                                                    ( o.transform.position) - (transform.position + Vector3.up), Vector3.Distance( o.transform.position, transform.position + Vector3.up), DamageLayers);
+                                                    ( o.transform.position) - SourcePoint.position, Vector3.Distance( o.transform.position, SourcePoint.position), DamageLayers);
                 foreach( RaycastHit h in hit)
                 {
                     h.transform.gameObject.SendMessage("Destruction");

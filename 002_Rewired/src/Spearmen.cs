@@ -76,9 +76,9 @@ public class Spearmen : AIController
 
 		//Play the animations
 		spearMainRoutine.Add (new WaitUntilStopped ());
-		// Uses fixed animation names, not AttackTelegraphAnim and AttackAnim.
-		spearMainRoutine.Add (new SetAnimation (0.3f, "SpearTelegraph"));
-		spearMainRoutine.Add (new SetAnimation (0.01f, "SpearAttack"));
+		// Plays AttackTelegraphAnim, then AttackAnim.
+		spearMainRoutine.Add (new SetAnimation (0.3f, AttackTelegraphAnim));
+		spearMainRoutine.Add (new SetAnimation (0.01f, AttackAnim));
 
 		//Turn straight and charge forwards.. during attack)
 		Routine turnStraightRoutine = new Routine (RoutineType.PARALELL);
