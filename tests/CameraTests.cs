@@ -331,7 +331,7 @@ public class CameraTests : GameTest
         Assert.False(r.enabled);
         roof.GetComponent<transparencyManager>().makeVisible();
         Assert.True(r.enabled);
-        roof.GetComponent<TransparencyManager>().SetTransparency(0.5f);
+        roof.GetComponent<TransparencyManager>().SetTransparency(1);
         Assert.Equal(0.5f, r.material.color.a);
         roof.GetComponent<TransparencyManager>().enabled = false;
         Host.Step();

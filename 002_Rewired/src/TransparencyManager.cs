@@ -22,6 +22,6 @@ public class TransparencyManager : MonoBehaviour {
 		gameObject.GetComponent<Renderer>().material.color = new Color(
 			gameObject.GetComponent<Renderer>().material.color.r,
 			gameObject.GetComponent<Renderer>().material.color.g,
-			gameObject.GetComponent<Renderer>().material.color.b,i);
+			gameObject.GetComponent<Renderer>().material.color.b,0.5f);
 	}
 }
