@@ -258,4 +258,18 @@ public class GameManagerTests : GameTest
 		Assert.Equal (new Vector3 (-2, 0, 1), player.transform.position);
 		Assert.True (GameManager.CheckpointActive);
 	}
+
+	[Fact]
+	public void SaveSlotShowsAnUnreadableSaveAsEmptyAndClosesIt ()
+	{
+		File.WriteAllText (GameManager.GetSaveFileName (1), "not a save");
+		Host.LoadScene ("Slots");
+		Host.Step ();
+		Assert.True (slot.SlotEmpty);
+		Assert.False (slot.InfoPanel.gameObject.activeSelf);
+		Assert.Equal (newB.gameObject, EventSystem.current.currentSelectedGameObject);
+		File.Open (GameManager.GetSaveFileName (1), FileMode.Open).Close (); // not left open
+		GameManager.SaveSlot = 1;
+		Assert.False (GameManager.Load ());
+	}
 }

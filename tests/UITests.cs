@@ -197,6 +197,8 @@ public class UITests : GameTest
 		slot.AddComponent<Text>();
 		new GameObject("Count").transform.SetParent(slot.transform);
 		item.Count = slot.transform.GetChild(0).gameObject.AddComponent<Text>();
+		new GameObject("Icon").transform.SetParent(slot.transform);
+		item.Icon = slot.transform.GetChild(1).gameObject.AddComponent<Image>();
 		screen.AddComponent<InventoryPanel>().itemButton = (RectTransform)slot.transform;
 		Camera.main.GetComponent<CameraBase>().InventoryScreen = screen.transform;
 		Host.Step();
@@ -661,5 +663,119 @@ public class UITests : GameTest
 		Host.Run(80);
 		Assert.Equal(0, ui.DialogueState);
 		Assert.False(ui.DialogueBox.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J19_AnItemPickedUpAsItsBaseAddsOne()
+	{
+		Player p = PlayerTests.Room();
+		Inventory inv = p.gameObject.AddComponent<Inventory>();
+		ItemBase potion = Potion();
+		inv.StartingInventory = new[] { new ItemInstance(potion, 1) };
+		Host.Step();
+		inv.AddItem(potion);
+		inv.AddItem(new ItemBase { Name = "Sword" });
+		Assert.Equal(2, ((ItemInstance)inv.ItemList[0]).Count);
+		Assert.Equal(1, ((ItemInstance)inv.ItemList[1]).Count);
+	}
+
+	[Fact]
+	public void J34_PauseMenuAndInventoryOpenWhenTheCameraHasNoMusic()
+	{
+		new GameObject("Camera", typeof(Camera)).tag = "MainCamera";
+		GameUIController ui = Hud(true);
+		ui.InventoryPanelObject = new GameObject("Items");
+		ui.OpenPauseMenu();
+		Assert.True(ui.PauseMenuObject.activeSelf);
+		Assert.Equal(0, Time.timeScale);
+		Time.timeScale = 1;
+		ui.OpenInventory();
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(GameManager.InMenu);
+	}
+
+	[Fact]
+	public void J35_UsingAnEmptySlotOrOnePastTheEndUsesNothing()
+	{
+		Player p = PlayerTests.Room();
+		Inventory inv = p.gameObject.AddComponent<Inventory>();
+		inv.StartingInventory = new[] { null, new ItemInstance(Potion(), 1) };
+		InventoryScreen screen = new GameObject("Inventory").AddComponent<InventoryScreen>();
+		Host.Step();
+		p.HP.currentValue = 1;
+		screen.SetCurrent(1);
+		screen.UseItem();
+		screen.UseItem(); // the potion's entry is gone
+		screen.SetCurrent(0);
+		screen.UseItem();
+		Assert.Equal(2f, p.HP.currentValue);
+		Assert.Single(inv.ItemList);
+	}
+
+	// Choosing an item starts at one; a count chosen in buy mode sells no more than the stack.
+	[Fact]
+	public void J36_ChosenItemStartsAtOneAndASaleSellsNoMoreThanTheStack()
+	{
+		Player p = PlayerTests.Room();
+		Inventory mine = p.gameObject.AddComponent<Inventory>();
+		mine.StartingInventory = new[] { new ItemInstance(new ItemBase { Name = "Bomb", Price = 10, CanStack = true }, 2) };
+		mine.Money = 100;
+		Inventory stock = new GameObject("Stock").AddComponent<Inventory>();
+		stock.StartingInventory = new[] { new ItemInstance(new ItemBase { Name = "Potion", Price = 5, CanStack = true }, -1) };
+		GameObject g = new GameObject("Shop");
+		g.SetActive(false);
+		ShopScreen shop = g.AddComponent<ShopScreen>();
+		shop.BuyPanel = new GameObject("Buy").transform;
+		shop.SellPanel = new GameObject("Sell").transform;
+		shop.MoneyText = UI<Text>("Money");
+		shop.CountText = UI<Text>("Count");
+		shop.CostText = UI<Text>("Cost");
+		shop.TransactionButton = UI<Button>("Do");
+		UI<Text>("Label").transform.SetParent(shop.TransactionButton.transform);
+		g.SetActive(true);
+		shop.SetCharacter(stock);
+		Host.Step();
+		shop.SetCurrent(0);
+		Assert.Equal(1, shop.Count);
+		Assert.Equal("5", shop.CostText.text);
+		shop.SetCount(5);
+		shop.SwitchToSell();
+		shop.TrasnactionButton();
+		Assert.Equal(110, mine.Money);
+		Assert.Equal(2, ((ItemInstance)stock.ItemList[1]).Count);
+	}
+
+	// A mini-map three wide and two high: room (2,0) ends the first row, room (0,1) starts the second.
+	[Fact]
+	public void J50_AWideMiniMapPutsEachRoomInItsRowAndTheCubeMapRunsWithNoCurrentRoom()
+	{
+		GameObject g = new GameObject("Level");
+		g.SetActive(false);
+		LevelManager lm = g.AddComponent<LevelManager>();
+		lm.FloorSizes = new[] { new Vector2(3, 2) };
+		lm.Rooms = new[] { new RoomLayout { SceneName = "A", X = 2 }, new RoomLayout { SceneName = "B", Y = 1 } };
+		lm.WaitForTrigger = true;
+		g.SetActive(true);
+		MapUIManager map = UI<MapUIManager>("MiniMap");
+		map.MapSize = new Vector2(3, 2);
+		map.Fixed = true;
+		map.SkullIcon = UI<Image>("Skull").rectTransform;
+		map.AdditionalBossTimers = new RectTransform[0];
+		map.Nodes = new MapUINode[6];
+		for (int i = 0; i < 6; i++)
+		{
+			map.Nodes[i] = UI<MapUINode>("Node" + i);
+			map.Nodes[i].NodeImage = UI<Image>("Room");
+			map.Nodes[i].Doors = new Image[0];
+		}
+		MapManager cubes = new GameObject("Map3D").AddComponent<MapManager>();
+		cubes.nodes = new[] { new MapNode3D { CorrespondingRoom = "Elsewhere", VisualObject = new GameObject("Cube", typeof(Renderer)).transform } };
+		TextWriter console = System.Console.Out;
+		StringWriter log = new StringWriter();
+		System.Console.SetOut(log);
+		Host.Run(2);
+		System.Console.SetOut(console);
+		Assert.Equal(new[] { false, false, true, true, false, false }, System.Array.ConvertAll(map.Nodes, n => n.NodeImage.enabled));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 /// <summary>
@@ -119,15 +120,24 @@ public class GameManager : MonoBehaviour {
 		return File.Exists(name) && new FileInfo(name).Length > 0;
 	}
 
-	// The current slot's game, or null when the slot holds none (no save file, or an erased slot).
+	// The current slot's game, or null when the slot holds none (no save file, an erased slot, or
+	// a file that cannot be read).
 	static GameData ReadSave () {
 		if (!HasSaveFile(SaveSlot)) {
 			return null;
 		}
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = File.Open(GetSaveFileName(SaveSlot), FileMode.Open);
-		GameData data = (GameData)bf.Deserialize(file);
-		file.Close();
+		GameData data;
+		try {
+			data = (GameData)bf.Deserialize(file);
+		}
+		catch (SerializationException) {
+			return null;
+		}
+		finally {
+			file.Close();
+		}
 		return data.Empty ? null : data;
 	}
 

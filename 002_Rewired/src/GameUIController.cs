@@ -142,7 +142,9 @@ public class GameUIController : MonoBehaviour {
 
     public void OpenPauseMenu() {
         PauseMenuObject.SetActive(true);
-        Camera.main.GetComponent<AudioSource>().Pause();
+        if(Camera.main.GetComponent<AudioSource>() != null) {
+            Camera.main.GetComponent<AudioSource>().Pause();
+        }
         Time.timeScale = 0;
         GameManager.InMenu = true;
     }
@@ -150,7 +152,9 @@ public class GameUIController : MonoBehaviour {
     public void OpenInventory() {
         if(InventoryPanelObject != null) {
             InventoryPanelObject.SetActive(true);
-            Camera.main.GetComponent<AudioSource>().Pause();
+            if(Camera.main.GetComponent<AudioSource>() != null) {
+                Camera.main.GetComponent<AudioSource>().Pause();
+            }
             Time.timeScale = 0;
             GameManager.InMenu = true;
         }

@@ -34,7 +34,10 @@ public class InventoryScreen : MonoBehaviour {
 
     public void UseItem() {
         // Uses the slot last chosen through SetCurrent; a stack loses one item, and its last item
-        // removes the entry.
+        // removes the entry. An empty slot, or one past the end of the list, uses nothing.
+        if(CurrentItemIndex >= inventory.ItemList.Count || inventory.ItemList[CurrentItemIndex] == null) {
+            return;
+        }
         ItemInstance newItem = inventory.ItemList[CurrentItemIndex] as ItemInstance;
         character.ApplyItem(newItem.Item);
         if(newItem.Count > 1) {

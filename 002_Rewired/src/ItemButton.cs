@@ -40,6 +40,7 @@ public class ItemButton : MonoBehaviour {
             GetComponentInChildren<Text>().text = "";
             GetComponent<Button>().interactable = false;
             Count.text = "";
+            Icon.sprite = null;
         }
 	}
 

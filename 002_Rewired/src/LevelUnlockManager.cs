@@ -381,6 +381,8 @@ public class LevelUnlockManager : MonoBehaviour
             RaycastHit hit;
             if (Physics.Raycast(r, out hit, 100, LevelSelectLayer))
             {
+                // Moving straight onto another entry ends the hover of the one left.
+                if(CurrentHover != null && CurrentHover.transform != hit.transform) { CurrentHover.EndHover(); }
                 hit.transform.gameObject.SendMessage("OnHover");
                 CurrentHover = hit.transform.gameObject.GetComponent<LevelSelectObject>();
 

@@ -48,7 +48,10 @@ public class MapManager : MonoBehaviour {
 		if (PulseIndex > 2f * Mathf.PI) {
 			PulseIndex -= 2f * Mathf.PI;
 		}
+		// No node is current when the active scene matches none of the rooms.
+		if (currentVO != null) {
 			currentVO.localScale = new Vector3(1f + Mathf.Sin(PulseIndex)*CurrentRoomPulseAmt, 1f + Mathf.Sin(PulseIndex)*CurrentRoomPulseAmt, 1f + Mathf.Sin(PulseIndex)*CurrentRoomPulseAmt);
+		}
 		
 
 		

@@ -43,9 +43,8 @@ public class MapUIManager : MonoBehaviour {
             // Only shown when the boss's room lies inside the window.
             if (BossOffset.x >= 0 && BossOffset.x < MapSize.x && BossOffset.y >= 0 && BossOffset.y < MapSize.y)
             {
-                // Nodes are stored row by row; the row stride uses MapSize.y, which equals the row
-                // length only for square maps.
-                SkullIcon.position = Nodes[(int)BossOffset.y * (int)MapSize.y + (int)BossOffset.x].NodeImage.rectTransform.position;
+                // Nodes are stored row by row, MapSize.x to a row.
+                SkullIcon.position = Nodes[(int)BossOffset.y * (int)MapSize.x + (int)BossOffset.x].NodeImage.rectTransform.position;
                 SkullIcon.gameObject.SetActive(true);
                 // Timer fraction 0..1 picks a frame, e.g. 0.5 with 9 frames gives frame 4.
                 BossTimer.sprite = TimerFrames[Mathf.RoundToInt((TimerFrames.Length - 1) * LevelManager.instance.Monster.GetTimerPercentage())];
@@ -67,7 +66,7 @@ public class MapUIManager : MonoBehaviour {
                 Vector2 AdditionalBossOffset = LevelManager.instance.AdditionalMonsters[i].Location - Offset;
                 if (AdditionalBossOffset.x >= 0 && AdditionalBossOffset.x < MapSize.x && AdditionalBossOffset.y >= 0 && AdditionalBossOffset.y < MapSize.y)
                 {
-                    AdditionalBossTimers[i].position = Nodes[(int)AdditionalBossOffset.y * (int)MapSize.y + (int)AdditionalBossOffset.x].NodeImage.rectTransform.position;
+                    AdditionalBossTimers[i].position = Nodes[(int)AdditionalBossOffset.y * (int)MapSize.x + (int)AdditionalBossOffset.x].NodeImage.rectTransform.position;
                     AdditionalBossTimers[i].gameObject.SetActive(true);
                     AdditionalBossTimers[i].gameObject.GetComponentInChildren<Image>().sprite = SmallTimerFrames[Mathf.RoundToInt((SmallTimerFrames.Length - 1) * LevelManager.instance.AdditionalMonsters[i].GetTimerPercentage())];
                 }
@@ -85,18 +84,18 @@ public class MapUIManager : MonoBehaviour {
 				//Hide out of bounds ones and cells without a room
 				if (point.x<0 || point.x>=Floormap.Map.GetLength(0) || point.y<0 || point.y>= Floormap.Map.GetLength(1) || Floormap.Map[(int)point.x,(int)point.y]==null)
 				{
-					Nodes[Y*(int)MapSize.y+X].SetInvisible();
+					Nodes[Y*(int)MapSize.x+X].SetInvisible();
 				}//Show explored levels
 				else if(LevelManager.Floors[LevelManager.CurrentFloor].Map[(int)point.x,(int)point.y].Explored) {
 					//Different colors depenging on current location
 					//Also Show active level
 					if (LevelManager.CurrentMapLocation.x==point.x && LevelManager.CurrentMapLocation.y==point.y)
 					{
-						Nodes[Y*(int)MapSize.y+X].SetVisible();
-						Nodes[Y*(int)MapSize.y+X].NodeImage.sprite=Current;
+						Nodes[Y*(int)MapSize.x+X].SetVisible();
+						Nodes[Y*(int)MapSize.x+X].NodeImage.sprite=Current;
 					}else{
-						Nodes[Y*(int)MapSize.y+X].SetVisible();
-						Nodes[Y*(int)MapSize.y+X].NodeImage.sprite=Explored;
+						Nodes[Y*(int)MapSize.x+X].SetVisible();
+						Nodes[Y*(int)MapSize.x+X].NodeImage.sprite=Explored;
 					}
 					//Show doors depending on type
 					KeyType[] Doors=LevelManager.Floors[LevelManager.CurrentFloor].Map[(int)point.x,(int)point.y].Doors;
@@ -104,36 +103,36 @@ public class MapUIManager : MonoBehaviour {
 					// node.
 					for(int i=0;i<4;i++){
 						if(Doors[i]!=KeyType.NODOOR) {
-							Nodes[Y*(int)MapSize.y+X].Doors[i].enabled=true;
+							Nodes[Y*(int)MapSize.x+X].Doors[i].enabled=true;
 							
 							//Different colours for different types of doors
 							switch(Doors[i]) {
 							case KeyType.BOSS:
-								Nodes[Y*(int)MapSize.y+X].Doors[i].color=BossDoor;
+								Nodes[Y*(int)MapSize.x+X].Doors[i].color=BossDoor;
 								break;
 							case KeyType.RED:
-								Nodes[Y*(int)MapSize.y+X].Doors[i].color=RedDoor;
+								Nodes[Y*(int)MapSize.x+X].Doors[i].color=RedDoor;
 								break;
 							case KeyType.GREEN:
-								Nodes[Y*(int)MapSize.y+X].Doors[i].color=GreenDoor;
+								Nodes[Y*(int)MapSize.x+X].Doors[i].color=GreenDoor;
 								break;
 							case KeyType.PURPLE:
-								Nodes[Y*(int)MapSize.y+X].Doors[i].color=PurpleDoor;
+								Nodes[Y*(int)MapSize.x+X].Doors[i].color=PurpleDoor;
 								break;
 							// NONE is an unlocked door; NODOOR, handled below, means there is no
 							// door at all.
 							case KeyType.NONE:
-								Nodes[Y*(int)MapSize.y+X].Doors[i].color=UnlockedDoor;
+								Nodes[Y*(int)MapSize.x+X].Doors[i].color=UnlockedDoor;
 								break;
 							}
 						}else{
-							Nodes[Y*(int)MapSize.y+X].Doors[i].enabled=false;
+							Nodes[Y*(int)MapSize.x+X].Doors[i].enabled=false;
 						}
 					}
 				}else{
 					// Unexplored rooms show a blank tile, and their door images are not updated.
-					Nodes[Y*(int)MapSize.y+X].SetVisible();
-					Nodes[Y*(int)MapSize.y+X].NodeImage.sprite=Unexplored;
+					Nodes[Y*(int)MapSize.x+X].SetVisible();
+					Nodes[Y*(int)MapSize.x+X].NodeImage.sprite=Unexplored;
 				}
 			}
 		}

@@ -66,7 +66,7 @@ public class PanelController : MonoBehaviour
                     InputTimer = 0;
                 }
 
-                InputTimer -= Time.fixedDeltaTime;
+                InputTimer -= Time.unscaledDeltaTime;
 
                 if (Input.GetButtonDown(Select))
                 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
@@ -31,12 +32,21 @@ public class SaveSlot : MonoBehaviour {
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(GameManager.GetSaveFileName(Slot), FileMode.Open);
-            
-            gd = ((GameData)bf.Deserialize(file));
+            try
+            {
+                gd = ((GameData)bf.Deserialize(file));
 
-            SlotEmpty = gd.Empty;
-           
-            file.Close();
+                SlotEmpty = gd.Empty;
+            }
+            catch (SerializationException)
+            {
+                // A save that cannot be read shows as an empty slot, as a missing one does.
+                SlotEmpty = true;
+            }
+            finally
+            {
+                file.Close();
+            }
 
         }
         else

@@ -120,20 +120,24 @@ public class ShopScreen : MonoBehaviour
 		Count = 1;
 		// Runs through SetCount so Count is clamped against the new item and the cost text is
 		// refreshed.
-		ChangeCount(1);
+		ChangeCount(0);
 	}
 
 	public void SellItem()
 	{
+		// The last entry's whole stack may have been sold already, leaving no item at the index.
+		if(CurrentItemIndex >= SourceInventory.ItemList.Count) return;
 		ItemInstance item = SourceInventory.ItemList[CurrentItemIndex] as ItemInstance;
 
-		// Selling the whole stack removes the entry instead of leaving a zero count.
+		// Selling the whole stack removes the entry instead of leaving a zero count; a Count left
+		// from the other mode sells no more than the stack holds.
 		if(item.Count > Count)
 		{
 			item.Count -= Count;
 		}
 		else
 		{
+			Count = item.Count;
 			SourceInventory.ItemList.Remove(item);
 		}
 
@@ -144,6 +148,8 @@ public class ShopScreen : MonoBehaviour
 
 	public void BuyItem()
 	{
+		// The last entry's whole stock may have been bought already, leaving no item at the index.
+		if(CurrentItemIndex >= TargetInventory.ItemList.Count) return;
 		ItemInstance item = TargetInventory.ItemList[CurrentItemIndex] as ItemInstance;
 
 		// Total cost is checked again because money can change after SetCount clamped Count.
@@ -158,6 +164,7 @@ public class ShopScreen : MonoBehaviour
 				}
 				else
 				{
+					Count = item.Count;
 					TargetInventory.ItemList.Remove(item);
 				}
 			}
