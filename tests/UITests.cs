@@ -197,8 +197,6 @@ public class UITests : GameTest
 		slot.AddComponent<Text>();
 		new GameObject("Count").transform.SetParent(slot.transform);
 		item.Count = slot.transform.GetChild(0).gameObject.AddComponent<Text>();
-		new GameObject("Icon").transform.SetParent(slot.transform);
-		item.Icon = slot.transform.GetChild(1).gameObject.AddComponent<Image>();
 		screen.AddComponent<InventoryPanel>().itemButton = (RectTransform)slot.transform;
 		Camera.main.GetComponent<CameraBase>().InventoryScreen = screen.transform;
 		Host.Step();

@@ -28,8 +28,8 @@ public class Inventory : MonoBehaviour {
 	public bool AddItem(ItemInstance Item)
 	{
 		int Empty = -1;
-		// Stacks onto the first matching stackable entry. Otherwise the item fills the first empty
-		// slot, or is appended at the end, so this returns true in every case.
+		// Stacks onto the first matching stackable entry. Otherwise the item is appended at the
+		// end, so this returns true in every case.
 		for (int i = 0; i < ItemList.Count; i++) {
 			ItemInstance inst = ItemList [i] as ItemInstance;
 			if (inst == null && Empty == -1) {
@@ -41,11 +41,7 @@ public class Inventory : MonoBehaviour {
 			}
 			
 		}
-		if (Empty != -1) {
-			ItemList [Empty] = Item;
-		} else {
-			ItemList.Add (Item);
-		}
+		ItemList.Add (Item);
 		return true;
 	}
 

@@ -40,7 +40,10 @@ public class ItemButton : MonoBehaviour {
             GetComponentInChildren<Text>().text = "";
             GetComponent<Button>().interactable = false;
             Count.text = "";
-            Icon.sprite = null;
+            // The emptied slot drops the old item's icon, where it has an icon image.
+            if(Icon != null) {
+                Icon.sprite = null;
+            }
         }
 	}
 
