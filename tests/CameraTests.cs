@@ -463,16 +463,19 @@ public class CameraTests : GameTest
         Assert.Equal("Z", log.ToString().Trim());
     }
 
-    [Fact]
-    public void J20_AnAngleShakeInFollowModeDiesDownToTheSameView()
+    // A follow camera shaken by 10 degrees comes back to the view it had before, within the frames.
+    static void AngleShakeDiesDownToTheSameView<T>(int frames) where T : CameraBase
     {
-        MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FOLLOW);
+        T cam = RoomWith<T>(out Player p, CameraMode.FOLLOW);
         Host.Run(30);
         Quaternion still = cam.transform.rotation;
         cam.AngleShake(10);
-        Host.Run(90);
+        Host.Run(frames);
         Assert.True(Quaternion.Angle(still, cam.transform.rotation) < 0.5f, "turned to " + cam.transform.eulerAngles);
     }
+
+    [Fact]
+    public void J20_AnAngleShakeInFollowModeDiesDownToTheSameView() => AngleShakeDiesDownToTheSameView<MultiCamera>(90);
 
     [Fact]
     public void J21_RunNGunShoulderOffsetStaysOnTheCamerasRightFacingAlongZ()
@@ -484,13 +487,5 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J21_RunNGunFollowComesBackToTheSameViewAfterAnAngleShake()
-    {
-        RunNGunCamera cam = RoomWith<RunNGunCamera>(out Player p, CameraMode.FOLLOW);
-        Host.Run(30);
-        Quaternion still = cam.transform.rotation;
-        cam.AngleShake(10);
-        Host.Run(600);
-        Assert.True(Quaternion.Angle(still, cam.transform.rotation) < 0.5f, "turned to " + cam.transform.eulerAngles);
-    }
+    public void J21_RunNGunFollowComesBackToTheSameViewAfterAnAngleShake() => AngleShakeDiesDownToTheSameView<RunNGunCamera>(600);
 }

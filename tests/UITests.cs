@@ -68,6 +68,7 @@ public class UITests : GameTest
 		inv.AddItem(new ItemBase { Name = "Sword" });
 		Assert.Equal(2, inv.ItemList.Count);
 		Assert.Equal(3, ((ItemInstance)inv.ItemList[0]).Count);
+		Assert.Equal(1, ((ItemInstance)inv.ItemList[1]).Count);   // an item handed on as its base counts one
 
 		p.HP.currentValue = 1;
 		p.ApplyItem(potion);
@@ -689,20 +690,6 @@ public class UITests : GameTest
 		Host.Run(80);
 		Assert.Equal(0, ui.DialogueState);
 		Assert.False(ui.DialogueBox.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void J19_AnItemPickedUpAsItsBaseAddsOne()
-	{
-		Player p = PlayerTests.Room();
-		Inventory inv = p.gameObject.AddComponent<Inventory>();
-		ItemBase potion = Potion();
-		inv.StartingInventory = new[] { new ItemInstance(potion, 1) };
-		Host.Step();
-		inv.AddItem(potion);
-		inv.AddItem(new ItemBase { Name = "Sword" });
-		Assert.Equal(2, ((ItemInstance)inv.ItemList[0]).Count);
-		Assert.Equal(1, ((ItemInstance)inv.ItemList[1]).Count);
 	}
 
 	[Fact]
