@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J29 and J30: each behaviour-tree enemy on a scene built in code does its first step, and the
+/// Each behaviour-tree enemy on a scene built in code does its first step, and the
 /// conditions of Conditions.cs hold or fail by their rules.
 /// </summary>
 public class AITests : GameTest
@@ -250,7 +250,7 @@ public class AITests : GameTest
         Assert.True(At.magnitude > 0.1f);
     }
 
-    // J30: CheckDistance, CheckInArea, CheckNotPastArea and ConditionTrigger
+    // CheckDistance, CheckInArea, CheckNotPastArea and ConditionTrigger
     [Fact]
     public void Conditions_DistanceAreaAndTrigger()
     {
@@ -276,7 +276,7 @@ public class AITests : GameTest
         Assert.False(Check(ai, new ConditionTrigger(TriggerState.UNTRIGGERED)));
     }
 
-    // J30: CheckInCone both ways, CheckLineOfSight, CheckGrounded and InAttack
+    // CheckInCone both ways, CheckLineOfSight, CheckGrounded and InAttack
     [Fact]
     public void Conditions_SensesAndState()
     {
@@ -297,7 +297,7 @@ public class AITests : GameTest
         Assert.True(Check(ai, new InAttack()));
     }
 
-    // J30: TimerCondition drains only while checked, and Reset refills it
+    // TimerCondition drains only while checked, and Reset refills it
     [Fact]
     public void TimerCondition_RunsOutByChecks_ResetRefills()
     {

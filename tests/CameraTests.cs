@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J18 hit feedback, J20-J22 the cameras and their services, J51 the scene effects.
+/// Hit feedback, the cameras and their services, and the scene effects.
 /// </summary>
 public class CameraTests : GameTest
 {
@@ -61,7 +61,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J18_AHitFlashesWobblesBurstsParticlesAndFreezesTheCamera()
+    public void AHitFlashesWobblesBurstsParticlesAndFreezesTheCamera()
     {
         Cam<CameraBase>(null, Vector3.back);
         ParticleSystem sparks = new GameObject("Sparks", typeof(ParticleSystem), typeof(GlobalParticleEmitter)).GetComponent<ParticleSystem>();
@@ -92,7 +92,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J18_BossHitsShakeThreeTimesHarderButNotInsideTheInvincibilityWindow()
+    public void BossHitsShakeThreeTimesHarderButNotInsideTheInvincibilityWindow()
     {
         Cam<CameraBase>(null, Vector3.back);
         ObjectEffects fx = Crate<ObjectEffects>(Vector3.zero, out _);
@@ -114,7 +114,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J18_ParticleRateStepsDownWithThePlayersDistance()
+    public void ParticleRateStepsDownWithThePlayersDistance()
     {
         ParticleHandler h = new GameObject("Smoke", typeof(ParticleSystem), typeof(ParticleHandler)).GetComponent<ParticleHandler>();
         h.NearDistance = 5; h.CutoffDistance = 10; h.NearAmount = 20; h.FarAmount = 4;
@@ -130,7 +130,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J20_MultiCameraFollowsTheWalkingPlayerAndKicksBackWhenAnEnemyDies()
+    public void MultiCameraFollowsTheWalkingPlayerAndKicksBackWhenAnEnemyDies()
     {
         MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FOLLOW);
         Input.SetAxis("Move Horizontal", 1);
@@ -154,7 +154,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J20_FreezesCountFramesAndDoNotStack()
+    public void FreezesCountFramesAndDoNotStack()
     {
         CameraBase cam = Cam<CameraBase>(null, Vector3.back);
         Host.Step();
@@ -168,7 +168,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J20_FightMusicFadesInAndTheLevelMusicComesBackAfterTheFight()
+    public void FightMusicFadesInAndTheLevelMusicComesBackAfterTheFight()
     {
         MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FOLLOW);
         AudioSource music = cam.GetComponent<AudioSource>();
@@ -200,7 +200,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J20_FixedModeZoomsTowardThePlayerWhileZoomIsHeld()
+    public void FixedModeZoomsTowardThePlayerWhileZoomIsHeld()
     {
         MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FIXED);
         cam.CameraCenter = new Vector3(0, 5, -20);
@@ -215,7 +215,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J20_LockOnKeepsTheCameraBehindThePlayerFacingTheTarget()
+    public void LockOnKeepsTheCameraBehindThePlayerFacingTheTarget()
     {
         MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.LOCKON);
         cam.MovementDampening = 60;
@@ -231,7 +231,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J21_RunNGunShoulderCameraSwingsBehindThePlayerAndPullsBackToItsZoomLimit()
+    public void RunNGunShoulderCameraSwingsBehindThePlayerAndPullsBackToItsZoomLimit()
     {
         RunNGunCamera cam = RoomWith<RunNGunCamera>(out Player p, CameraMode.SHOULDER);
         p.transform.eulerAngles = new Vector3(0, 90, 0);
@@ -245,7 +245,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J21_RunNGunFollowOrbitsWithTheStickAndKeepsPitchBetweenLevelAndEighty()
+    public void RunNGunFollowOrbitsWithTheStickAndKeepsPitchBetweenLevelAndEighty()
     {
         RunNGunCamera cam = RoomWith<RunNGunCamera>(out Player p, CameraMode.FOLLOW);
         Input.SetAxis("Mouse X", 1.5f);
@@ -257,7 +257,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J22_SideViewSitsSideOnAndSnapsToThePixelGrid()
+    public void SideViewSitsSideOnAndSnapsToThePixelGrid()
     {
         Transform t = new GameObject("Hero").transform;
         t.position = new Vector3(1.26f, 2, 0);
@@ -275,7 +275,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J22_ShoulderAndFirstPersonCamerasTurnThePlayerWithTheStick()
+    public void ShoulderAndFirstPersonCamerasTurnThePlayerWithTheStick()
     {
         Transform hero = new GameObject("Hero").transform;
         BehindTheShoulder cam = Cam<BehindTheShoulder>(hero, Vector3.zero);
@@ -295,7 +295,7 @@ public class CameraTests : GameTest
 
     // A scheme switches the camera's mode as it is enabled; a camera without modes takes no notice.
     [Fact]
-    public void J22_ASchemeSwitchLogsNothingOnACameraWithoutModes()
+    public void ASchemeSwitchLogsNothingOnACameraWithoutModes()
     {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
@@ -307,7 +307,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J22_AWallOnLayerEightPullsTheFollowCameraInFrontOfIt()
+    public void AWallOnLayerEightPullsTheFollowCameraInFrontOfIt()
     {
         Transform hero = new GameObject("Hero").transform;
         FollowCamera cam = Cam<FollowCamera>(hero, new Vector3(0, 4, -7));
@@ -319,7 +319,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J22_TransparencyHelpersFadeAndHide()
+    public void TransparencyHelpersFadeAndHide()
     {
         Player.instance = new GameObject("Player").transform;
         GameObject roof = new GameObject("Roof", typeof(Renderer), typeof(TransparentAbovePlayer), typeof(TransparencyManager), typeof(transparencyManager));
@@ -342,7 +342,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J51_SceneEffectsMoveTurnScaleAndScroll()
+    public void SceneEffectsMoveTurnScaleAndScroll()
     {
         new GameObject("Cam", typeof(Camera)).tag = "MainCamera";
         Player.instance = new GameObject("Player").transform;
@@ -384,7 +384,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J51_RumbleOnTimerShakesTheCameraWhenItRunsOut()
+    public void RumbleOnTimerShakesTheCameraWhenItRunsOut()
     {
         MultiCamera cam = RoomWith<MultiCamera>(out Player p, CameraMode.FIXED);
         new GameObject("Quake").AddComponent<rumbleOnTimer>().seconds = 0.5f;
@@ -395,7 +395,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J51_MouseTiltIsCappedAtFortyFiveDegreesAndTinyMovesAreUndone()
+    public void MouseTiltIsCappedAtFortyFiveDegreesAndTinyMovesAreUndone()
     {
         new GameObject("Cam", typeof(Camera)).tag = "MainCamera";
         RotateWithMouse tilt = new GameObject("Title").AddComponent<RotateWithMouse>();
@@ -416,7 +416,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J51_TemporaryObjectsLeaveTheirEffectAfterTheirTime()
+    public void TemporaryObjectsLeaveTheirEffectAfterTheirTime()
     {
         Temporary t = new GameObject("Spark").AddComponent<Temporary>();
         t.time = 0.5f;
@@ -436,7 +436,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J51_UIShakeJumpsEveryNinthFrame()
+    public void UIShakeJumpsEveryNinthFrame()
     {
         RectTransform r = new GameObject("Title", typeof(RectTransform), typeof(UIShake)).GetComponent<RectTransform>();
         r.anchoredPosition = new Vector2(50, 50);
@@ -447,7 +447,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J51_KeyBindingScreenLogsTheKeyPressed()
+    public void KeyBindingScreenLogsTheKeyPressed()
     {
         new GameObject("Keys", typeof(KeyBindingScreen));
         StringWriter log = new StringWriter();
@@ -475,10 +475,10 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J20_AnAngleShakeInFollowModeDiesDownToTheSameView() => AngleShakeDiesDownToTheSameView<MultiCamera>(90);
+    public void AnAngleShakeInFollowModeDiesDownToTheSameView() => AngleShakeDiesDownToTheSameView<MultiCamera>(90);
 
     [Fact]
-    public void J21_RunNGunShoulderOffsetStaysOnTheCamerasRightFacingAlongZ()
+    public void RunNGunShoulderOffsetStaysOnTheCamerasRightFacingAlongZ()
     {
         RunNGunCamera cam = RoomWith<RunNGunCamera>(out Player p, CameraMode.SHOULDER);
         cam.offset = new Vector3(1, 0, 0);
@@ -487,5 +487,5 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void J21_RunNGunFollowComesBackToTheSameViewAfterAnAngleShake() => AngleShakeDiesDownToTheSameView<RunNGunCamera>(600);
+    public void RunNGunFollowComesBackToTheSameViewAfterAnAngleShake() => AngleShakeDiesDownToTheSameView<RunNGunCamera>(600);
 }

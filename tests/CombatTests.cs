@@ -87,7 +87,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void J24_StickShootsAndAChargedStickFiresTheBeamAtTheBoss()
+    public void StickShootsAndAChargedStickFiresTheBeamAtTheBoss()
     {
         // The player of PlayerTests with a gun, twin-stick shooting and the multi-mode camera.
         Player p = PlayerTests.Room();
@@ -149,7 +149,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void J31_BossIntroStunBeamDamageAndDeath()
+    public void BossIntroStunBeamDamageAndDeath()
     {
         PlayerTests.Room();
         Level();
@@ -214,7 +214,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void J25_LockOnTakesTheTargetAheadTogglesAndMovesOnWhenItDies()
+    public void LockOnTakesTheTargetAheadTogglesAndMovesOnWhenItDies()
     {
         Player p = PlayerTests.Room();
         Level();
@@ -251,7 +251,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void J28_HitscanLineDamagesTheFirstTargetUnlessAWallIsNearer()
+    public void HitscanLineDamagesTheFirstTargetUnlessAWallIsNearer()
     {
         Character shooter = Dummy(Vector3.zero), target = Dummy(new Vector3(0, 0, 6));
         BoxCollider wall = Solid(new Vector3(0, 0, 3), 8);
@@ -274,7 +274,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void J33_TriggerWakesTheSpawnerAndTheBarrierFallsWithItsTarget()
+    public void TriggerWakesTheSpawnerAndTheBarrierFallsWithItsTarget()
     {
         Player p = PlayerTests.Room();
         GameObject at = new GameObject("Spawner");
@@ -311,7 +311,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void J49_KeyCardBatteryAndBeamGunArePickedUpOnceAndStayTaken()
+    public void KeyCardBatteryAndBeamGunArePickedUpOnceAndStayTaken()
     {
         Player p = PlayerTests.Room();
         LevelManager lm = Level();

@@ -51,7 +51,7 @@ public class DialogueTests : GameTest
     }
 
     [Fact]
-    public void J46_TalkingTwiceStartsAgainFromTheFirstLine()
+    public void TalkingTwiceStartsAgainFromTheFirstLine()
     {
         NPC npc = Scene(new DialogueNode(DialogueType.TEXT, "Bob", new[] { "Hi", "Bye" }));
         Assert.Equal("Hi", Press());
@@ -68,7 +68,7 @@ public class DialogueTests : GameTest
     }
 
     [Fact]
-    public void J36_ShopNodeOpensTheShopWithTheNpcsGoods()
+    public void ShopNodeOpensTheShopWithTheNpcsGoods()
     {
         GameObject shop = Host.CreatePrefab("Shop");
         foreach (string part in new[] { "Buy", "Sell", "Money", "Count" })

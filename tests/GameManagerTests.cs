@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J37, J38, J41, J42, J47: the title menu, the pause menu, the loading screen, the save slots and
+/// The title menu, the pause menu, the loading screen, the save slots and
 /// the checkpoints, through the game's screens and GameManager's scene changes.
 /// </summary>
 public class GameManagerTests : GameTest

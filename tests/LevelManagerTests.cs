@@ -43,7 +43,7 @@ public class LevelManagerTests : GameTest
     });
 
     [Fact]
-    public void J14_LeavingByAnEdgeLoadsTheNeighbourRoomAndEntersFromTheOppositeSide()
+    public void LeavingByAnEdgeLoadsTheNeighbourRoomAndEntersFromTheOppositeSide()
     {
         System.Action room = () => { Level(2, 1, lm => lm.Monster.StartTimer = 100, R("RoomA", 0, 0), R("RoomB", 1, 0)); MakePlayer(); };
         Host.RegisterScene("RoomA", room);
@@ -86,7 +86,7 @@ public class LevelManagerTests : GameTest
     }
 
     [Fact]
-    public void J32_FloorMonsterChasesAcrossTheGridWarnsAndEntersThePlayersRoom()
+    public void FloorMonsterChasesAcrossTheGridWarnsAndEntersThePlayersRoom()
     {
         Transform beast = Prefab("Beast"), smoke = Prefab("Smoke"), blast = Prefab("Blast");
         Host.RegisterScene("RoomA", () =>
@@ -168,7 +168,7 @@ public class LevelManagerTests : GameTest
     static PersistantObject ById(int id) => System.Array.Find(Object.FindObjectsOfType<PersistantObject>(), p => p.ID == id);
 
     [Fact]
-    public void J48_DestroyedObjectsStayGoneAndFlagsAreKeptPerRoom()
+    public void DestroyedObjectsStayGoneAndFlagsAreKeptPerRoom()
     {
         System.Action room = () =>
         {
@@ -205,7 +205,7 @@ public class LevelManagerTests : GameTest
     }
 
     [Fact]
-    public void J50_MiniMapShowsTheWindowAroundThePlayerWithDoorsAndTheMonster_AndThe3DMapMarksTheRoom()
+    public void MiniMapShowsTheWindowAroundThePlayerWithDoorsAndTheMonster_AndThe3DMapMarksTheRoom()
     {
         var k = KeyType.NODOOR;
         Host.RegisterScene("RoomA", () =>

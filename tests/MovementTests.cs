@@ -64,7 +64,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J1_WalksJumpsWhileJumpIsHeldAndLands()
+    public void WalksJumpsWhileJumpIsHeldAndLands()
     {
         Player p = Jumper();
         MovementBase m = p.GetComponent<ControlSwitcher>().controllers[0];
@@ -89,7 +89,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J1_DoubleJumpIsUsedOnceAndAPressNearTheGroundJumpsOnLanding()
+    public void DoubleJumpIsUsedOnceAndAPressNearTheGroundJumpsOnLanding()
     {
         Player p = Jumper();
         p.CAN_DOUBLE_JUMP = true;
@@ -126,7 +126,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J1_AirPressWithNoGroundInReachShootsDownAndSlowsTheFall()
+    public void AirPressWithNoGroundInReachShootsDownAndSlowsTheFall()
     {
         Player p = Jumper(false);
         Gun gun = p.GetComponent<Gun>();
@@ -144,7 +144,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J1_SlidesDownAWallAndWallJumpsAwayFromIt()
+    public void SlidesDownAWallAndWallJumpsAwayFromIt()
     {
         Player p = Jumper();
         PlayerTests.Box("Wall", "Untagged", new Vector3(6.5f, 5, 0), 10, false);
@@ -165,7 +165,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J2_ForceBasedMovementFollowsTheCameraView()
+    public void ForceBasedMovementFollowsTheCameraView()
     {
         Scheme<FreeMovementForceBased>(out Player p);
         // The camera script looks along +x.
@@ -184,7 +184,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J3_FreeMovementEasesTowardTheStickAlongTheCamera()
+    public void FreeMovementEasesTowardTheStickAlongTheCamera()
     {
         Scheme<FreeMovementControls>(out Player p);
         Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -199,7 +199,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J4_CardinalMovementIgnoresTheCamera()
+    public void CardinalMovementIgnoresTheCamera()
     {
         CardinalDirectionMovement m = Scheme<CardinalDirectionMovement>(out Player p);
         m.FrontDirection = Vector3.right;
@@ -214,7 +214,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J5_LockOnStrafesAroundTheTargetUntilReleased()
+    public void LockOnStrafesAroundTheTargetUntilReleased()
     {
         Player p = PlayerTests.Room();
         Hud();
@@ -245,7 +245,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J6_RunAndGunTurnsWithinItsWindowAndRunsAlongItsFacing()
+    public void RunAndGunTurnsWithinItsWindowAndRunsAlongItsFacing()
     {
         Scheme<RunNGunControls>(out Player p);
         p.ROT_ACC = 30;
@@ -275,7 +275,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J7_ShooterFacesTheCameraAndStrafes()
+    public void ShooterFacesTheCameraAndStrafes()
     {
         Scheme<ShooterControls>(out Player p);
         Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -287,7 +287,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J8_SideScrollerMovesOnlyAlongX()
+    public void SideScrollerMovesOnlyAlongX()
     {
         Scheme<SideScrollerControls>(out Player p);
         Input.SetAxis("Move Vertical", 1);
@@ -298,7 +298,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J9_SixDegreesAimsThenFlies()
+    public void SixDegreesAimsThenFlies()
     {
         SixDegreesOfFreedom m = Scheme<SixDegreesOfFreedom>(out Player p);
         p.hasGravity = false;
@@ -324,7 +324,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J10_TankTurnsThenDrivesAlongItsFacing()
+    public void TankTurnsThenDrivesAlongItsFacing()
     {
         TankControls m = Scheme<TankControls>(out Player p);
         p.ROT_ACC = 1;
@@ -354,7 +354,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J13_ElevatorOpensOnCallAndCarriesThePlayerOnceInside()
+    public void ElevatorOpensOnCallAndCarriesThePlayerOnceInside()
     {
         Player p = PlayerTests.Room();
         Hud();
@@ -396,7 +396,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J15_PitsSendThePlayerBackHurtAndSwallowEnemiesWithASplash()
+    public void PitsSendThePlayerBackHurtAndSwallowEnemiesWithASplash()
     {
         Player p = PlayerTests.Room();
         PlayerTests.Box("Hole", "Untagged", new Vector3(2, 1, 0), 1, true).gameObject.AddComponent<PitTrigger>();
@@ -422,7 +422,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J15_AResetTriggerKillsThePlayerButSparesWhatHasNoGravity()
+    public void AResetTriggerKillsThePlayerButSparesWhatHasNoGravity()
     {
         Player p = PlayerTests.Room();
         p.isPlayer = true;
@@ -442,7 +442,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J1_AnEnvelopeRunsItsFullTimeAndADashGivesBackTheOwnLayer()
+    public void AnEnvelopeRunsItsFullTimeAndADashGivesBackTheOwnLayer()
     {
         Player p = PlayerTests.Room();
         p.gameObject.layer = 5;
@@ -462,7 +462,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void J5_SwitchingTargetToTheRightPicksTheEnemyOnTheRight()
+    public void SwitchingTargetToTheRightPicksTheEnemyOnTheRight()
     {
         Player p = PlayerTests.Room();
         LockOnTarget lockOn = p.gameObject.AddComponent<LockOnTarget>();

@@ -55,7 +55,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J16_HealthPowerUpHealsUpToMaxAndIsRefusedAtFullHealth()
+    public void HealthPowerUpHealsUpToMaxAndIsRefusedAtFullHealth()
     {
         Player p = Room();
         Host.Step();
@@ -73,7 +73,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J16_ComboMultiplierRisesWithScoreAndRunsOut()
+    public void ComboMultiplierRisesWithScoreAndRunsOut()
     {
         Room();
         // Two 10-point crates destroyed: the second scores at the risen multiplier.
@@ -94,7 +94,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J17_HitsKnockBackWaitOutTheInvincibilityWindowAndKill()
+    public void HitsKnockBackWaitOutTheInvincibilityWindowAndKill()
     {
         Player p = Room();
         Host.Step();
@@ -123,7 +123,7 @@ public class PlayerTests : GameTest
 
     // A hurtbox with DamageReciever hands the hitbox's push and its damage on to its owner.
     [Fact]
-    public void J17_AHurtboxHandsTheHitAndItsPushToItsOwner()
+    public void AHurtboxHandsTheHitAndItsPushToItsOwner()
     {
         Character owner = Box("Brute", "Untagged", Vector3.zero, 1, false).gameObject.AddComponent<Character>();
         owner.HP = new Meter(3);
@@ -143,7 +143,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J12_GrabbedBlockMovesWithInputAndLettingGoGivesControlBack()
+    public void GrabbedBlockMovesWithInputAndLettingGoGivesControlBack()
     {
         Player p = Room();
         ControlSwitcher sw = p.GetComponent<ControlSwitcher>();
@@ -179,7 +179,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J11_HoldingUpOnAClimbableWallClimbsIt()
+    public void HoldingUpOnAClimbableWallClimbsIt()
     {
         Player p = Room(false);
         ControlSwitcher sw = p.GetComponent<ControlSwitcher>();

@@ -57,7 +57,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J19_ItemsStackAndHealAndASpeedEffectRunsOut()
+	public void ItemsStackAndHealAndASpeedEffectRunsOut()
 	{
 		Player p = PlayerTests.Room();
 		Inventory inv = p.gameObject.AddComponent<Inventory>();
@@ -87,7 +87,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J34_HudPausesMarksTargetsAndShowsHealthKeysDeathsAndMessages()
+	public void HudPausesMarksTargetsAndShowsHealthKeysDeathsAndMessages()
 	{
 		Player p = PlayerTests.Room();
 		p.gameObject.AddComponent<LockOnTarget>();
@@ -154,7 +154,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J34_PausingDialogueWaitsForSelectOnEachLineThenGivesTimeBack()
+	public void PausingDialogueWaitsForSelectOnEachLineThenGivesTimeBack()
 	{
 		PlayerTests.Room();
 		GameUIController ui = Hud(true);
@@ -177,7 +177,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J35_InventoryOpensListsTheItemsAndUsesTheChosenOne()
+	public void InventoryOpensListsTheItemsAndUsesTheChosenOne()
 	{
 		Player p = PlayerTests.Room();
 		new GameObject("EventSystem").AddComponent<EventSystem>();
@@ -237,7 +237,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J36_ShopBuysTheCountChosenWithTheCountPanel()
+	public void ShopBuysTheCountChosenWithTheCountPanel()
 	{
 		Player p = PlayerTests.Room();
 		Inventory mine = p.gameObject.AddComponent<Inventory>();
@@ -308,7 +308,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J39_PanelsWrapTheSelectionRepeatOnHoldAndHandOverOnSelectAndCancel()
+	public void PanelsWrapTheSelectionRepeatOnHoldAndHandOverOnSelectAndCancel()
 	{
 		new GameObject("EventSystem").AddComponent<EventSystem>();
 		PanelManager pm = new GameObject("Manager").AddComponent<PanelManager>();
@@ -356,7 +356,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J40_VolumeAndResolutionAreSavedAndTheTitleLoadsTheVolumes()
+	public void VolumeAndResolutionAreSavedAndTheTitleLoadsTheVolumes()
 	{
 		AudioMixer mixer = new AudioMixer();
 		mixer.SetFloat("Music", -10);
@@ -445,7 +445,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J43_ClearingTheFirstBossDropsInFourLevelsThenTheCursorPicksOne()
+	public void ClearingTheFirstBossDropsInFourLevelsThenTheCursorPicksOne()
 	{
 		Host.RegisterScene("Level2", () => { });
 		LevelUnlockManager.levelCleared = 0;
@@ -479,7 +479,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J43_ClearingTheLastMainBossWithoutDyingDropsItsBonusLevelAndTheFinalLevel()
+	public void ClearingTheLastMainBossWithoutDyingDropsItsBonusLevelAndTheFinalLevel()
 	{
 		for (int i = 0; i < 5; i++)
 		{
@@ -502,7 +502,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J44_CreditsScrollFadeAndGoToTheTitleAndAClearedLevelExitsToLevelSelect()
+	public void CreditsScrollFadeAndGoToTheTitleAndAClearedLevelExitsToLevelSelect()
 	{
 		Host.RegisterScene("Start Screen", () => { });
 		Host.RegisterScene("LevelSelect", () => { });
@@ -540,7 +540,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J45_CutsceneMovesCameraAndActorTellsItsLinesAndGoesOn()
+	public void CutsceneMovesCameraAndActorTellsItsLinesAndGoesOn()
 	{
 		Host.RegisterScene("Next", () => { });
 		PlayerTests.Room();
@@ -584,7 +584,7 @@ public class UITests : GameTest
 
 	// TELEPORT drops the path that an earlier MOVE gave the actor, so it stays where it was put.
 	[Fact]
-	public void J45_CutsceneTeleportDropsTheActorsPath()
+	public void CutsceneTeleportDropsTheActorsPath()
 	{
 		PlayerTests.Room();
 		Box();
@@ -606,7 +606,7 @@ public class UITests : GameTest
 	// A zero-length eased shot that waits on a line holds its end pose; skipping onto a next-scene
 	// event leaves the victory screen up as a menu.
 	[Fact]
-	public void J45_ZeroLengthEasedShotHoldsItsEndPose_SkipToTheEndKeepsTheVictoryMenu()
+	public void ZeroLengthEasedShotHoldsItsEndPose_SkipToTheEndKeepsTheVictoryMenu()
 	{
 		PlayerTests.Room();
 		Box();
@@ -632,7 +632,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J46_NpcReadsItsTreeFromXmlAndFollowsTheChoiceTaken()
+	public void NpcReadsItsTreeFromXmlAndFollowsTheChoiceTaken()
 	{
 		Player p = PlayerTests.Room();
 		DialogueHandler box = Box();
@@ -666,7 +666,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J46_TriggerShowsItsLineAfterTheDelayAndTheBoxClosesByItself()
+	public void TriggerShowsItsLineAfterTheDelayAndTheBoxClosesByItself()
 	{
 		PlayerTests.Room();
 		GameUIController ui = Hud(true);
@@ -693,7 +693,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J34_PauseMenuAndInventoryOpenWhenTheCameraHasNoMusic()
+	public void PauseMenuAndInventoryOpenWhenTheCameraHasNoMusic()
 	{
 		new GameObject("Camera", typeof(Camera)).tag = "MainCamera";
 		GameUIController ui = Hud(true);
@@ -708,7 +708,7 @@ public class UITests : GameTest
 	}
 
 	[Fact]
-	public void J35_UsingAnEmptySlotOrOnePastTheEndUsesNothing()
+	public void UsingAnEmptySlotOrOnePastTheEndUsesNothing()
 	{
 		Player p = PlayerTests.Room();
 		Inventory inv = p.gameObject.AddComponent<Inventory>();
@@ -727,7 +727,7 @@ public class UITests : GameTest
 
 	// Choosing an item starts at one; a count chosen in buy mode sells no more than the stack.
 	[Fact]
-	public void J36_ChosenItemStartsAtOneAndASaleSellsNoMoreThanTheStack()
+	public void ChosenItemStartsAtOneAndASaleSellsNoMoreThanTheStack()
 	{
 		Player p = PlayerTests.Room();
 		Inventory mine = p.gameObject.AddComponent<Inventory>();
@@ -760,7 +760,7 @@ public class UITests : GameTest
 
 	// A mini-map three wide and two high: room (2,0) ends the first row, room (0,1) starts the second.
 	[Fact]
-	public void J50_AWideMiniMapPutsEachRoomInItsRowAndTheCubeMapRunsWithNoCurrentRoom()
+	public void AWideMiniMapPutsEachRoomInItsRowAndTheCubeMapRunsWithNoCurrentRoom()
 	{
 		GameObject g = new GameObject("Level");
 		g.SetActive(false);

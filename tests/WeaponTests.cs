@@ -40,7 +40,7 @@ public class WeaponTests : GameTest
     }
 
     [Fact]
-    public void J23_GunFiresFromItsClipAndReloads()
+    public void GunFiresFromItsClipAndReloads()
     {
         Gun gun = Player(new AttackInfo { CoolDown = 0.1f });
         Input.SetAxis("Shoot", 1);
@@ -64,7 +64,7 @@ public class WeaponTests : GameTest
     // SecondaryFire charges the secondary attack and ShootForward releases it when the button drops;
     // it fires only if charged by then.
     [Fact]
-    public void J23_SecondaryFireChargesAndFiresOnlyWhenReleasedCharged()
+    public void SecondaryFireChargesAndFiresOnlyWhenReleasedCharged()
     {
         Gun gun = Player(new AttackInfo { CoolDown = 0.1f });
         AttackInfo charged = new AttackInfo { NeedsCharge = true, TelegraphTimer = 0.3f, ShotPatterns = new[] { Pattern(gun.transform, 1) } };
@@ -83,7 +83,7 @@ public class WeaponTests : GameTest
     }
 
     [Fact]
-    public void J26_AttackPatternTelegraphsFiresItsVolleysAndCoolsDown()
+    public void AttackPatternTelegraphsFiresItsVolleysAndCoolsDown()
     {
         GameObject enemy = new GameObject("Enemy");
         AttackPattern ap = enemy.AddComponent<AttackPattern>();
@@ -115,7 +115,7 @@ public class WeaponTests : GameTest
     // Asked every frame, as an enemy's AI does, the NextAttack chain comes back to the first attack
     // once its rate has run out.
     [Fact]
-    public void J26_NextAttackChainComesBackToTheFirstAttack()
+    public void NextAttackChainComesBackToTheFirstAttack()
     {
         GameObject enemy = new GameObject("Enemy");
         AttackPattern ap = enemy.AddComponent<AttackPattern>();
@@ -138,7 +138,7 @@ public class WeaponTests : GameTest
     // A starter's press from idle fires its attack along the facing and runs out; then, twice over,
     // a press and a press in the attack's window chain into a follow-up that fires all three volleys.
     [Fact]
-    public void J27_ComboStarterChainsIntoAFollowUpThatFiresEveryVolley_Twice()
+    public void ComboStarterChainsIntoAFollowUpThatFiresEveryVolley_Twice()
     {
         GameObject fighter = new GameObject("Fighter");
         fighter.transform.rotation = Quaternion.Euler(0, 90, 0);
