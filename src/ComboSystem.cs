@@ -88,11 +88,11 @@ public class ComboSystem : WeaponBase
 			// attack.
 			CurrentAttack = null;
 			// If several starter buttons go down in the same frame, the last one in the list wins.
-			foreach (var a in Starters)
+			foreach (var starter in Starters)
 			{
-				if (Input.GetButtonDown(a.InputButton))
+				if (Input.GetButtonDown(starter.InputButton))
 				{
-					CurrentAttack=a.Attack;
+					CurrentAttack=starter.Attack;
 				}
 			}
 			if (CurrentAttack != null) {

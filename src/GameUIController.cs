@@ -120,10 +120,10 @@ public class GameUIController : MonoBehaviour {
                 GameObject[] bosses = GameObject.FindGameObjectsWithTag("Boss");
                 if(bosses.Length > 0) {
                     foreach(GameObject boss in bosses) {
-                        Transform temp = (Transform)Instantiate(HoverTargetPrefab);
-                        temp.SetParent(gameObject.transform);
-                        temp.position = Camera.main.WorldToScreenPoint(boss.transform.position + Vector3.up * 6);
-                        HoverTargets.Add(temp);
+                        Transform marker = (Transform)Instantiate(HoverTargetPrefab);
+                        marker.SetParent(gameObject.transform);
+                        marker.position = Camera.main.WorldToScreenPoint(boss.transform.position + Vector3.up * 6);
+                        HoverTargets.Add(marker);
                     }
                 }
             }

@@ -38,13 +38,13 @@ public class InventoryScreen : MonoBehaviour {
         if(CurrentItemIndex >= inventory.ItemList.Count || inventory.ItemList[CurrentItemIndex] == null) {
             return;
         }
-        ItemInstance newItem = inventory.ItemList[CurrentItemIndex] as ItemInstance;
-        character.ApplyItem(newItem.Item);
-        if(newItem.Count > 1) {
-            newItem.Count -= 1;
+        ItemInstance item = inventory.ItemList[CurrentItemIndex] as ItemInstance;
+        character.ApplyItem(item.Item);
+        if(item.Count > 1) {
+            item.Count -= 1;
         }
         else {
-            inventory.ItemList.Remove(newItem);
+            inventory.ItemList.Remove(item);
         }
     }
 }

@@ -30,12 +30,12 @@ public class LockOnTargetEffects : MonoBehaviour {
             // last position.
             if (GameObject.FindGameObjectWithTag("Boss") && ControlPosition)
             {
-                GameObject Out = GameObject.FindGameObjectWithTag("Boss");
+                GameObject boss = GameObject.FindGameObjectWithTag("Boss");
                 
-                if (Out != null)
+                if (boss != null)
                 {
                     //Turn main character toward boss direction
-                    Vector3 Direction = Out.transform.position - Player.instance.transform.position;
+                    Vector3 Direction = boss.transform.position - Player.instance.transform.position;
                     // Flatten so the player turns only around the vertical axis.
                     Direction.y = 0;
                     if (source.BeamFiring)

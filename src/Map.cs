@@ -33,8 +33,8 @@ public class Map2D{
     /// The name goes to LevelData's SceneName, and RoomName stays unset. Replaces any room already
     /// at that cell; coordinates outside the array throw.
     /// </summary>
-    public void AddRoom(string RoomName, int x, int y){
-        Map[x, y] = new LevelData(RoomName);
+    public void AddRoom(string SceneName, int x, int y){
+        Map[x, y] = new LevelData(SceneName);
     }
 }
 [Serializable]
@@ -177,22 +177,22 @@ public class MapMover {
     }
     public virtual void Move(){
         Map2D map = LevelManager.Floors[LevelManager.CurrentFloor];
-        Vector2 difference = LevelManager.CurrentMapLocation;
+        Vector2 playerLocation = LevelManager.CurrentMapLocation;
         // When adjacent or in the same cell, the monster enters the player's room from the side
         // facing its old cell, then takes the player's location.
         if (Vector2.Distance(Location,LevelManager.CurrentMapLocation) <= 1){
             SendDialogue(ArriveDialogue[UnityEngine.Random.Range(0,ArriveDialogue.Length)]);
             // The player is east of the monster, so it comes in through the west side.
-            if (difference.x > Location.x){
+            if (playerLocation.x > Location.x){
                 SpawnManager.instance.Spawn(SpawnObject, SpawnEffect, CARDINALDIRECTIONS.WEST, index);
             }
-            if (difference.x < Location.x){
+            if (playerLocation.x < Location.x){
                 SpawnManager.instance.Spawn(SpawnObject, SpawnEffect, CARDINALDIRECTIONS.EAST, index);
             }
-            if (difference.y > Location.y){
+            if (playerLocation.y > Location.y){
                 SpawnManager.instance.Spawn(SpawnObject, SpawnEffect, CARDINALDIRECTIONS.NORTH, index);
             }
-            if (difference.y < Location.y) {
+            if (playerLocation.y < Location.y) {
                 SpawnManager.instance.Spawn(SpawnObject, SpawnEffect, CARDINALDIRECTIONS.SOUTH, index);
             }
             Location = LevelManager.CurrentMapLocation;
@@ -200,7 +200,7 @@ public class MapMover {
         else if (Vector2.Distance(Location, LevelManager.CurrentMapLocation) <= ChaseDistance){
             // Chasing steps one cell along the axis with the larger gap, and ties go to y. Monster
             // (5,2) with player (2,3) gives a gap of (3,-1), so it moves to (4,2).
-            Vector2 dif = Location - difference;
+            Vector2 dif = Location - playerLocation;
             if (Mathf.Abs(dif.x) > Mathf.Abs(dif.y)){
                 if (dif.x > 0){
                     Location.x -= 1;
@@ -277,18 +277,18 @@ public class MapMover {
     public virtual void Warn(float time){
 
         Map2D map = LevelManager.Floors[LevelManager.CurrentFloor];
-        Vector2 difference = LevelManager.CurrentMapLocation;
+        Vector2 playerLocation = LevelManager.CurrentMapLocation;
         if (Vector2.Distance(Location, LevelManager.CurrentMapLocation) <= 1){
-            if (difference.x > Location.x){
+            if (playerLocation.x > Location.x){
                 SpawnManager.instance.Warn(CARDINALDIRECTIONS.WEST, time);
             }
-            if (difference.x < Location.x){
+            if (playerLocation.x < Location.x){
                 SpawnManager.instance.Warn(CARDINALDIRECTIONS.EAST, time);
             }
-            if (difference.y > Location.y){
+            if (playerLocation.y > Location.y){
                 SpawnManager.instance.Warn(CARDINALDIRECTIONS.NORTH, time);
             }
-            if (difference.y < Location.y){
+            if (playerLocation.y < Location.y){
                 SpawnManager.instance.Warn(CARDINALDIRECTIONS.SOUTH, time);
             }
         }

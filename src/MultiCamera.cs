@@ -130,10 +130,10 @@ public class MultiCamera : CameraBase
 
 	public void FixedCamera()
 	{
-		Character plack = Target.GetComponent<Character>();
+		Character targetCharacter = Target.GetComponent<Character>();
 		transform.position = CameraCenter;
 		//Idea here is to scale the x and y positio of the target by some constant, and have the camera system track both the target and the focus
-		transform.position += new Vector3(plack.transform.position.x*0.5f, plack.transform.position.y*1.5f, 0) + offset;
+		transform.position += new Vector3(targetCharacter.transform.position.x*0.5f, targetCharacter.transform.position.y*1.5f, 0) + offset;
 		
 		if(player.GetButton("Zoom"))
 		{
@@ -149,15 +149,15 @@ public class MultiCamera : CameraBase
 		if(ZoomProgress > 0)
 		{
 			transform.LookAt(new Vector3(0, 0, 0) + FollowOffset);
-			Vector3 base1 = transform.position;
-			Quaternion base2 = transform.rotation;
-			transform.LookAt(plack.transform.position);
+			Vector3 unzoomedPosition = transform.position;
+			Quaternion unzoomedRotation = transform.rotation;
+			transform.LookAt(targetCharacter.transform.position);
 			// The zoomed pose is 50 units toward the target; the Slerp blends from the normal pose
 			// to it.
 			transform.position += transform.forward*50;
 
-			transform.position = Vector3.Slerp(base1, transform.position, ZoomProgress);
-			transform.rotation = Quaternion.Slerp(base2, transform.rotation, ZoomProgress);
+			transform.position = Vector3.Slerp(unzoomedPosition, transform.position, ZoomProgress);
+			transform.rotation = Quaternion.Slerp(unzoomedRotation, transform.rotation, ZoomProgress);
 		}
 		else
 		{
@@ -167,7 +167,7 @@ public class MultiCamera : CameraBase
 
 	public void BehindTheShoulder()
   	{
-		Character plack = Target.GetComponent<Character>();
+		Character targetCharacter = Target.GetComponent<Character>();
 		Quaternion oldRot = transform.rotation;
 		Vector3 oldPos = transform.position;
 		transform.position = CameraCenter;
@@ -202,7 +202,7 @@ public class MultiCamera : CameraBase
 		Quaternion endRot = transform.rotation;
 		transform.rotation = endRot;
 		CameraCenter = transform.position;
-		CalculateZoom(plack);
+		CalculateZoom(targetCharacter);
 
 
 		offset = AimOffset;
@@ -248,7 +248,7 @@ public class MultiCamera : CameraBase
   	{
 		Quaternion oldRot = transform.rotation;
 
-		Character plack = Target.gameObject.GetComponent<Character>();
+		Character targetCharacter = Target.gameObject.GetComponent<Character>();
 		Vector3 oldPos = transform.position;
 		if(StartFollow)
 		{
@@ -270,8 +270,8 @@ public class MultiCamera : CameraBase
 
 		// mz and mx are how much the walk direction points along the camera's forward and right,
 		// from -1 to 1.
-		float mz = Vector3.Dot (plack.WalkMovement.normalized, transform.forward);
-		float mx = Vector3.Dot (plack.WalkMovement.normalized, transform.right);
+		float mz = Vector3.Dot (targetCharacter.WalkMovement.normalized, transform.forward);
+		float mx = Vector3.Dot (targetCharacter.WalkMovement.normalized, transform.right);
 		forwardNormal = transform.forward;
 
 		transform.position = Target.position + (transform.forward * -FollowDistance);
