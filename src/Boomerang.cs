@@ -77,7 +77,7 @@ public class Boomerang : Damager
 				{
 					hit.collider.gameObject.BroadcastMessage("TakeDamage", this);
 					hit.collider.gameObject.SendMessage("TakeDamageDirect", this);
-					if (HitEffect != null) { ((Transform)Instantiate(HitEffect, hit.point, Quaternion.identity)).parent = hit.collider.transform; }
+					if (HitEffect != null) { Instantiate(HitEffect, hit.point, Quaternion.identity).parent = hit.collider.transform; }
 				}
 				// Mirrors the trajectory about the hit normal, the same result as Vector3.Reflect.
 				Trajectory = Trajectory + hit.normal * Vector3.Dot(-hit.normal, Trajectory) * 2;

@@ -175,7 +175,7 @@ public class CameraBase : MonoBehaviour {
 		
 	public void CreateShop(GameObject character)
 	{
-		Transform shop = Instantiate(Shop) as Transform;
+		Transform shop = Instantiate(Shop);
 		shop.gameObject.GetComponent<ShopScreen>().SetCharacter(character.GetComponent<Inventory>());
 	}
 

@@ -273,7 +273,7 @@ public class Cutscene : MonoBehaviour {
                 // The prefab reference is replaced by the spawned instance, so later events
                 // address the instance. Any further INSTANTIATE copies that instance.
                 if (references[evnt.actor].IsPrefab){
-                    references[evnt.actor].target = (Transform)Instantiate(actor, evnt.target, Quaternion.identity);
+                    references[evnt.actor].target = Instantiate(actor, evnt.target, Quaternion.identity);
                     references[evnt.actor].IsPrefab = false;
                 }
                 else{

@@ -74,7 +74,7 @@ public class DamageHitbox : Damager
 		if (other.gameObject != Source)
 		{
 			// Layer to mask bit: layer 8 becomes 256, tested against the mask.
-			if (((1 << other.gameObject.layer) & (int)damageLayers) != 0)
+			if (((1 << other.gameObject.layer) & damageLayers) != 0)
 			{
 				if (!MatchKnockbackDirection)
 				{
@@ -84,7 +84,7 @@ public class DamageHitbox : Damager
 				}
 				other.gameObject.SendMessage("TakeDamage", this);
 				if (Source != null) { Source.SendMessage("Bash"); }
-				if (HitEffect != null) { ((Transform)Instantiate(HitEffect, other.transform.position, Quaternion.identity)).parent = other.transform; }
+				if (HitEffect != null) { Instantiate(HitEffect, other.transform.position, Quaternion.identity).parent = other.transform; }
 				if (destroyAnimation != null)
 				{
 					Instantiate(destroyAnimation, transform.position, transform.rotation);
@@ -92,7 +92,7 @@ public class DamageHitbox : Damager
 			}
 			// A solid marks InSolid and sends Destruction to parent and children, but does not
 			// destroy this object here.
-			if (((1 << other.gameObject.layer) & (int)destroyLayers) != 0)
+			if (((1 << other.gameObject.layer) & destroyLayers) != 0)
 			{
 				InSolid = true;
 				if (transform.parent != null)
@@ -112,13 +112,13 @@ public class DamageHitbox : Damager
 	{
 		if (other.gameObject != Source)
 		{
-			if (((1 << other.gameObject.layer) & (int)damageLayers) != 0)
+			if (((1 << other.gameObject.layer) & damageLayers) != 0)
 			{
 				// Sent on every physics step while the overlap lasts.
 				other.gameObject.SendMessage("TakeDamage", this);
 			}
 
-			if (((1 << other.gameObject.layer) & (int)destroyLayers) != 0 && transform.parent != null)
+			if (((1 << other.gameObject.layer) & destroyLayers) != 0 && transform.parent != null)
 			{
 				transform.parent.gameObject.BroadcastMessage("Destruction");
 			}
@@ -129,11 +129,11 @@ public class DamageHitbox : Damager
 	{
 		if (collision.gameObject != Source)
 		{
-			if (((1 << collision.gameObject.layer) & (int)damageLayers) != 0)
+			if (((1 << collision.gameObject.layer) & damageLayers) != 0)
 			{
 				collision.gameObject.SendMessage("TakeDamage", this);
 			}
-			if (((1 << collision.gameObject.layer) & (int)destroyLayers) != 0 && transform.parent != null)
+			if (((1 << collision.gameObject.layer) & destroyLayers) != 0 && transform.parent != null)
 			{
 				transform.parent.gameObject.BroadcastMessage("Destruction");
 			}

@@ -50,7 +50,7 @@ public class EightDirectionShooting : MonoBehaviour {
 			foreach( GameObject o in boss)
 			{
 				//Spawn the beam
-				Transform beam = Instantiate(Beam, transform.position, Quaternion.identity) as Transform;
+				Transform beam = Instantiate(Beam, transform.position, Quaternion.identity);
 
 				// Sweeps a radius-2 sphere from SourcePoint toward each boss and sends
 				// "Destruction" to everything on DamageLayers along the way.

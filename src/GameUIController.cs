@@ -120,7 +120,7 @@ public class GameUIController : MonoBehaviour {
                 GameObject[] bosses = GameObject.FindGameObjectsWithTag("Boss");
                 if(bosses.Length > 0) {
                     foreach(GameObject boss in bosses) {
-                        Transform marker = (Transform)Instantiate(HoverTargetPrefab);
+                        Transform marker = Instantiate(HoverTargetPrefab);
                         marker.SetParent(gameObject.transform);
                         marker.position = Camera.main.WorldToScreenPoint(boss.transform.position + Vector3.up * 6);
                         HoverTargets.Add(marker);

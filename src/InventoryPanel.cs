@@ -19,7 +19,7 @@ public class InventoryPanel : MonoBehaviour {
 
             
             for(int i = 0; i < 50; i += 1) {
-                Transform newButton = (RectTransform)Instantiate(itemButton);
+                Transform newButton = Instantiate(itemButton);
                 newButton.SetParent(transform);
                 // Each slot is given the inventory and its index by message, so the slot prefab
                 // must handle SetInventory and SetIndex.

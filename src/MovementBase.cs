@@ -127,7 +127,7 @@ public class MovementBase : MonoBehaviour
             {
                 // A fresh press in the air with ground within 10 units below is stored as a
                 // buffered jump instead of firing.
-                if (player.GetButtonDown(JumpButton) && Physics.Raycast(transform.position, -Vector3.up, JumpBufferCheckDistance, (int)GroundLayers))
+                if (player.GetButtonDown(JumpButton) && Physics.Raycast(transform.position, -Vector3.up, JumpBufferCheckDistance, GroundLayers))
                 {
                     JumpBuffer = true;
                 } else if (!controller.GetComponent<Gun>().AttackInProgress() && JumpReleased && !JumpBuffer) {

@@ -177,7 +177,7 @@ public class RunNGunCamera : CameraBase
 		//Get movement
 		Character	controller = Target.gameObject.GetComponent<Character>();        
         // Signed speed along the view: positive when walking away from the camera.
-        float dir = Vector3.Dot( (controller).WalkMovement, transform.forward);
+        float dir = Vector3.Dot( controller.WalkMovement, transform.forward);
 
         forwardNormal = transform.forward;
 

@@ -66,23 +66,23 @@ public class SpawnManager : MonoBehaviour {
 
 		switch(direction) {
 		case CARDINALDIRECTIONS.NORTH:
-			spawned = Instantiate(character, NorthSpawner.transform.position, Quaternion.identity) as Transform;
+			spawned = Instantiate(character, NorthSpawner.transform.position, Quaternion.identity);
 			Instantiate (effect, NorthSpawner.transform.position, Quaternion.identity);
 			break;
 		case CARDINALDIRECTIONS.WEST:
-			spawned = Instantiate(character, WestSpawner.transform.position, Quaternion.identity) as Transform;
+			spawned = Instantiate(character, WestSpawner.transform.position, Quaternion.identity);
 			Instantiate (effect, WestSpawner.transform.position, Quaternion.identity);
 			break;
 		case CARDINALDIRECTIONS.SOUTH:
-			spawned = Instantiate(character, SouthSpawner.transform.position + new Vector3(0, 0, -3f), Quaternion.identity) as Transform;
+			spawned = Instantiate(character, SouthSpawner.transform.position + new Vector3(0, 0, -3f), Quaternion.identity);
 			Instantiate (effect, SouthSpawner.transform.position, Quaternion.identity);
 			break;
 		case CARDINALDIRECTIONS.EAST:
-			spawned = Instantiate(character, EastSpawner.transform.position, Quaternion.identity) as Transform;
+			spawned = Instantiate(character, EastSpawner.transform.position, Quaternion.identity);
 			Instantiate (effect, EastSpawner.transform.position, Quaternion.identity);
 			break;
 		case CARDINALDIRECTIONS.CENTER:
-			spawned = Instantiate(character, CenterSpawner.transform.position, Quaternion.identity) as Transform;
+			spawned = Instantiate(character, CenterSpawner.transform.position, Quaternion.identity);
 			break;
 		}
 		if (index > -1) {

@@ -26,7 +26,7 @@ public class Spawner : MonoBehaviour
 			if(timer <= 0)
 			{
 				timer = Rate;
-				Transform tran = Instantiate(Enemy,transform.position,Quaternion.identity) as Transform;
+				Transform tran = Instantiate(Enemy,transform.position,Quaternion.identity);
 				// Movement is the spawner's forward scaled by SpeedPercentage.
 				tran.SendMessage("SetMovementPercentage",(transform.forward * SpeedPercentage));
 				tran.LookAt(transform.position + transform.forward);

@@ -22,7 +22,7 @@ public class TargetManager : MonoBehaviour {
 			}
 		} else if (Targets.Count < bosses.Length) {
 			for (int i = Targets.Count; i < bosses.Length; i++) {
-				Targets.Add(Instantiate(TargettingObject) as Transform);
+				Targets.Add(Instantiate(TargettingObject));
 			}
 		}
 	}
