@@ -96,7 +96,7 @@ public class CombatActionManager : MonoBehaviour
 	public bool checkLineOfSight ()
 	{
 		gameObject.SendMessage ("ignoreRaycast");
-		int mask = 1 << 2;
+		int mask = Physics.IgnoreRaycastLayer;
 		mask = ~mask;
 
 		bool hit = false;

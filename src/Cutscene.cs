@@ -117,7 +117,7 @@ public class Cutscene : MonoBehaviour {
             // Ease in and out. With t as the elapsed fraction, clamped to 1 so an overrun or a
             // zero-length shot holds the end pose, progress = (1 - cos(pi*t)) / 2. So t = 0.25
             // gives about 0.15 and t = 0.5 gives 0.5.
-            progress = 0.5f * (-Mathf.Cos(Mathf.Clamp01(1.0f - timer / Shots[index].time) * Mathf.PI) + 1.0f); ;
+            progress = 0.5f * (-Mathf.Cos(Mathf.Clamp01(1.0f - timer / Shots[index].time) * Mathf.PI) + 1.0f);
         }
         else{
             progress = 1 - (timer / Shots[index].time);

@@ -103,8 +103,8 @@ public class EightDirectionShooting : MonoBehaviour {
 			{
                 // Fixed axes: pushing stick up aims along world -Z and right aims along world -X,
                 // matching a camera that looks along +Z from behind.
-                Vector3  cameraForward = new Vector3( 0f, 0, -1f).normalized;
-                Vector3  cameraRight = new Vector3( -1f, 0, 0f).normalized;
+                Vector3  cameraForward = Vector3.back;
+                Vector3  cameraRight = Vector3.left;
 
 				transform.LookAt( transform.position + (cameraForward * player.GetAxis("Shoot Vertical") +
                                                         cameraRight * player.GetAxis("Shoot Horizontal")).normalized);

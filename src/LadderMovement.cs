@@ -28,7 +28,7 @@ public class LadderMovement : MovementBase {
 										+ (Ladder.transform.forward * LadderOffset);
 		// Looks at the ladder at the player's own height, so only yaw changes.
 		controller.transform.LookAt( new Vector3( Ladder.transform.position.x, controller.transform.position.y, Ladder.transform.position.z));
-		direct_movement += checkForward() * new Vector3(0,1,0);
+		direct_movement += checkForward() * Vector3.up;
         
 		Debug.Log("Ladder movement");
 		controller.SetVerticalSpeed( checkForward() * -controller.MOVE_MAX_SPEED * LadderMovementModifier);

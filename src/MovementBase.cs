@@ -131,7 +131,7 @@ public class MovementBase : MonoBehaviour
                 {
                     JumpBuffer = true;
                 } else if (!controller.GetComponent<Gun>().AttackInProgress() && JumpReleased && !JumpBuffer) {
-                    controller.GetComponent<Gun>().Attack(new Vector3(0, -1, 0), 0);
+                    controller.GetComponent<Gun>().Attack(Vector3.down, 0);
                     if (controller.verticalSpeed > 0)
                     {
                         // Only a positive (downward) vertical speed is reduced, giving a small

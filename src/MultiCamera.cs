@@ -262,7 +262,7 @@ public class MultiCamera : CameraBase
 
 		float pitch = transform.eulerAngles.x;
 		if(Follow_restrictMovement)
-			transform.LookAt(Target, new Vector3(0, 1, 0));
+			transform.LookAt(Target, Vector3.up);
 
 		Vector3 eulerAngles = new Vector3 (pitch, transform.eulerAngles.y, transform.eulerAngles.z);
 
@@ -352,7 +352,7 @@ public class MultiCamera : CameraBase
 		Debug.Log ("follow distance " + FollowDistance);
 		// Sits FollowDistance behind the target on the line away from the locked enemy, raised by
 		// Height.
-		transform.position = Target.position + ((lockTarget.currentTarget.transform.position - Target.position).normalized * -FollowDistance) + new Vector3(0, 1, 0) * Height;
+		transform.position = Target.position + ((lockTarget.currentTarget.transform.position - Target.position).normalized * -FollowDistance) + Vector3.up * Height;
 		transform.LookAt (lockTarget.currentTarget);
 
 		Quaternion endRot = transform.rotation;

@@ -25,7 +25,7 @@ public class SideScrollerControls : MovementBase
         Vector3 directional = new Vector3();
 
         
-        directional += checkLateral() * (new Vector3(1, 0, 0)) * controller.MOVE_MAX_SPEED; ;
+        directional += checkLateral() * Vector3.right * controller.MOVE_MAX_SPEED;
         
 
         controller.AddForce(directional);
