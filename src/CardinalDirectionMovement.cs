@@ -24,9 +24,7 @@ public class CardinalDirectionMovement : MovementBase {
         //set direct movement
         Vector3 direct_movement = new Vector3();
 
-        Vector3 dirForward = FrontDirection;
-
-        direct_movement += checkForward() * dirForward;
+        direct_movement += checkForward() * FrontDirection;
         direct_movement += checkLateral() * ( Quaternion.Euler(0, 90, 0) * FrontDirection);
         
         // The force is normalized, so diagonals push no harder than a single axis; zero input

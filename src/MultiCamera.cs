@@ -199,8 +199,6 @@ public class MultiCamera : CameraBase
 		transform.eulerAngles = eulerAngles;
 
 		transform.position = Target.position + (transform.forward * -FollowDistance);
-		Quaternion endRot = transform.rotation;
-		transform.rotation = endRot;
 		CameraCenter = transform.position;
 		CalculateZoom(targetCharacter);
 
