@@ -4,8 +4,4 @@ public class MapNode3D  {
     public Transform VisualObject;
     public MapNodeState currentState;
     public string CorrespondingRoom;
-    public MapNode3D()
-    {
-        return;
-    }
 }
