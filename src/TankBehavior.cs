@@ -32,8 +32,8 @@ public class TankBehavior : AIController
 		iterator.Add(new ShootForwardAction());
 		iterator.Add(new WaitUntilDoneAttacking());
 
-		// The first entry whose distance check passes runs; CheckDistance(ComeCloser, -1) likely
-		// means farther than ComeCloser, with -1 leaving that bound open.
+		// The first entry whose distance check passes runs; CheckDistance(ComeCloser, -1) passes
+		// at ComeCloser or farther, with -1 leaving the upper bound open.
 		selector.Add(new MoveDirectionAction(new Vector2(0, 1), MoveTime), new CheckDistance(ComeCloser, -1));
 		selector.Add(new MoveDirectionAction(new Vector2(0, -1), MoveTime), new CheckDistance(-1, GoFurther));
 		// When neither distance check passes, the tank only keeps turning instead of driving.
